@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class LevelSelectRankPanel : MonoBehaviour {
+  [SerializeField] private UILabel m_rankLabel;
+}

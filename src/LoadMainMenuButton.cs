@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class LoadMainMenuButton : MonoBehaviour {
+	void OnClick () {
+		LevelChanger.Instance.LoadMainMenu();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Apple specific transaction manager.
+/// </summary>
+public class RealMoneyPurchaseAppleManager : RealMoneyPurchaseManager
+{
+}

@@ -1,0 +1,82 @@
+using UnityEngine;
+using System;
+using System.Collections;
+
+/// <summary>
+/// Hit handler for river enemies: notifies death listeners, then spins and flings the body before
+/// hiding it.
+/// </summary>
+public class RiverEnemyAttackable : WaitForSignalSpawnable
+{
+	private const float kDeathTime = 2f;
+
+	private Action m_onDeath;
+
+	private Quaternion m_initRotation;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		m_initRotation = base.transform.rotation;
+	}
+
+	private void OnDestroy()
+	{
+		m_onDeath = null;
+	}
+
+	public void AddDeathDelegate(Action deathDelegate)
+	{
+		m_onDeath += deathDelegate;
+	}
+
+	public void Hurt()
+	{
+		if (m_onDeath != null)
+		{
+			m_onDeath();
+		}
+		// Disabled at once so the dying body cannot be hit twice or hurt the player.
+		if (base.collider != null)
+		{
+			base.collider.enabled = false;
+		}
+		if (BaseGameManager.Instance != null)
+		{
+			BaseGameManager.Instance.KilledEnemy();
+		}
+		StartCoroutine(Die());
+	}
+
+	private IEnumerator Die()
+	{
+		// Starts above zero so T / (T * T) never divides by zero; the sideways push is 1/T,
+		// falling off as fall speed grows.
+		float T = 0.01f;
+		float startTime = Time.time;
+		while (T < 2f)
+		{
+			yield return null;
+			base.gameObject.transform.position += new Vector3(T / (T * T), (0f - T) * 20f, 0f) * Time.deltaTime;
+			base.gameObject.transform.Rotate(0f, 0f, -400f * Time.deltaTime);
+			T = Time.time - startTime;
+		}
+		// Reset restores rotation and collider; position is left to the base class.
+		base.gameObject.SetActive(false);
+	}
+
+	public override void Reset()
+	{
+		base.Reset();
+		base.transform.rotation = m_initRotation;
+		base.collider.enabled = true;
+	}
+
+	public override void PlayerExitedZone()
+	{
+	}
+
+	public override void PlayerEnteredZone()
+	{
+	}
+}

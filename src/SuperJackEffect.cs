@@ -1,0 +1,74 @@
+using UnityEngine;
+using System.Collections;
+
+public class SuperJackEffect : MonoBehaviour {
+
+    public Material Invert;
+    public GameObject Model;
+    public GameObject Helmet;
+    private Material Normal;
+    private float T;
+    private bool isFlashing;
+
+    void Start()
+    {
+        // Kept so the flash loops can restore the model's own material after each inverted frame.
+        Normal = Model.renderer.material;
+    }
+
+    public void SuperJack(float duration)
+    {
+        StartCoroutine(DoEffect(duration));
+    }
+
+    private IEnumerator DoEffect(float Duration)
+    {
+        isFlashing = true;
+        particleSystem.emissionRate = 10;
+        particleSystem.Play();
+        // Gap between flashes read by both flash loops; 0.05 here, raised to 0.1 near the end.
+        T = 0.05f;
+        if (Model != null)
+            StartCoroutine(FlashModel());
+        if (Helmet != null)
+            StartCoroutine(FlashHelmet());
+
+        // Fast flashing lasts Duration - 2 seconds, then two slower seconds; a duration under 2
+        // gives no delay before the slow phase.
+        yield return new WaitForSeconds(Duration - 2);
+        T = 0.1f;
+        particleSystem.emissionRate = 5;
+
+        yield return new WaitForSeconds(2);
+        particleSystem.Stop();
+        isFlashing = false;
+        if (Model != null)
+            iTween.ColorTo(Model, iTween.Hash("r", 1f, "g", 1f, "b", 1f, "easetype", iTween.EaseType.easeInOutSine, "time", 0.1f));
+        if (Helmet != null)
+            iTween.ColorTo(Helmet, iTween.Hash("r", 1f, "g", 1f, "b", 1f, "easetype", iTween.EaseType.easeInOutSine, "time", 0.1f));
+    }
+
+    private IEnumerator FlashModel()
+    {
+        // Loops end only once isFlashing is cleared, so each cycle is 0.05s inverted plus T
+        // normal.
+        while (isFlashing)
+        {
+            Model.renderer.material = Invert;
+            yield return new WaitForSeconds(0.05f);
+            Model.renderer.material = Normal;
+            yield return new WaitForSeconds(T);
+        }
+    }
+
+    private IEnumerator FlashHelmet()
+    {
+        while (isFlashing)
+        {
+            Helmet.renderer.material = Invert;
+            yield return new WaitForSeconds(0.05f);
+            Helmet.renderer.material = Normal;
+            yield return new WaitForSeconds(T);
+        }
+    }
+}
