@@ -19,7 +19,7 @@ public class RealMoneyPurchaseManager : MonoBehaviour
 #if UNITY_ANDROID
 		newPurchaseManager.AddComponent<RealMoneyPurchaseAndroidManager>();
 #elif UNITY_IPHONE
-		newPurchaseManager.AddComponent<RealMoneyPurchaseIOSManager>();
+		newPurchaseManager.AddComponent<RealMoneyPurchaseAppleManager>();
 #endif
 	}
 	

@@ -84,8 +84,10 @@ public class Timer : MonoBehaviour
 
     public void SetActive(bool isActive)
     {
-        // Stops label updates only; pauseTime is not recorded, so this time still counts once the
-        // timer resumes.
+        // Stopping records pauseTime as a pause does, so the resume after a continue leaves out
+        // only the time spent stopped.
+        if (!isActive)
+            pauseTime = Time.time;
         isTimerPaused = !isActive;
     }
 
