@@ -113,6 +113,7 @@ public static class MenuScene
     private static GameObject BuildLevelSelect(GameObject uiRoot)
     {
         GameObject panel = Panel("Level Select", uiRoot, "Level Select");
+        panel.AddComponent<UIPanel>().clipRange = new Vector4(0f, 0f, 1280f, 720f);
         PanelButton<MenuBackButton>("Back", panel, -560f, 300f);
 
         GameObject list = Make.Go("Level List", panel);

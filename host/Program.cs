@@ -103,11 +103,20 @@ public class HostSession
 
     /// <summary>
     /// The screen: in a scene with a UIRoot, what lies inside that root's virtual screen (manualHeight high,
-    /// the screen's aspect wide); objects outside the root are placed in it by their world position.
-    /// A scene with no UIRoot shows everything.
+    /// the screen's aspect wide) and inside the clip of each clipping UIPanel above it; objects outside the
+    /// root are placed in it by their world position. A scene with no UIRoot shows all but what a panel clips.
     /// </summary>
     private static bool OnScreen(Transform t)
     {
+        // A clipping UIPanel (clipRange: centre x, y and size, in the panel's own space) hides what lies outside it.
+        for (Transform a = t; a != null; a = a.parent)
+        {
+            UIPanel panel = a.GetComponent<UIPanel>();
+            Vector4 clip = panel != null ? panel.clipRange : Vector4.zero;
+            Vector3 q = a.InverseTransformPoint(t.position);
+            if (clip.z > 0f && clip.w > 0f && (Mathf.Abs(q.x - clip.x) > clip.z / 2f + 0.5f || Mathf.Abs(q.y - clip.y) > clip.w / 2f + 0.5f))
+                return false;
+        }
         UIRoot root = (UIRoot)UnityEngine.Object.FindObjectOfType(typeof(UIRoot));
         if (root == null)
             return true;

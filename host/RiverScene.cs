@@ -1,17 +1,230 @@
-// TODO(H-level): the shared level tests `touch` these objects in the rank-1 level: "Coin" (+1 coin), "Checkpoint", "Enemy" (takes HP; touched again 3 s later takes more), "End" (finishes the level); the player's collider sits on its BasePlayerCharacter object.
-// The RiverScene's own part: the River level prefabs, characters and the objects only this area's scene holds.
+// The RiverScene's own part: the River level prefabs, the swimming Jack, and the objects only this area's scene holds.
+using System;
+using System.Globalization;
+using System.Reflection;
 using UnityEngine;
 
 public static class RiverScene
 {
+    // Jack starts near the surface (the river's surface is at 6.5); the level's objects sit on his line.
+    private static readonly Vector3 kSpawnPoint = new Vector3(-4f, 5f, 0f);
+    private const float kChunkHalfWidth = 15f;
+
+    private static GameObject s_checkpoint;
+
     /// <summary>Registers this area's Resources; called inside EngineHost.Assets().</summary>
     public static void RegisterResources()
     {
+        Attack attack = Make.Go("Attack").AddComponent<Attack>();
+        GameObject swimFast = Make.Go("SwimFastEffect");
+        swimFast.AddComponent<ParticleSystem>();
+        GameObject magnetField = Make.Go("CoinMagnetField");
+        Make.Box(magnetField, 6f, 6f, 6f);
+        magnetField.AddComponent<MagneticCoinField>();
+        foreach (string key in new[] { "JackRiver", "JackRiver_V2", "JackRiver_V3" })
+            EngineHost.RegisterResource(key, Jack(key, attack, swimFast, magnetField));
+
+        // The checkpoint RiverLevel.SpawnCheckPoint places at the left edge of a chunk that has one.
+        s_checkpoint = Make.Go("RiverCheckpoint");
+        GameObject respawn = Make.Go("RespawnPoint", s_checkpoint, 0f, kSpawnPoint.y);
+        GameObject checkpointTrigger = Make.Go("Checkpoint", s_checkpoint, 0f, kSpawnPoint.y);
+        Make.Box(checkpointTrigger, 1f, 14f, 4f);
+        Make.Add<Checkpoint>(s_checkpoint, "m_respawnPoint", respawn.transform, "m_eventTrigger", checkpointTrigger.AddComponent<EventTrigger>());
+
+        // Three chunks 30 wide: the start (the first punch, ink, air, a mine, coral), the middle (checkpoint, gator), the end (skill shot, vine).
+        GameObject explosion = Make.Go("MineExplosion");
+        BaseLevelChunk start = Chunk("RiverChunkStart", 7f);
+        Coin("Coin", start, -5f);
+        Piranha("Piranha", start, -1f, 2f);
+        GameObject ink = Thing("Ink", start, 3f);
+        Make.Add<InkSplatObstacle>(ink, "m_model", Make.Go("InkModel", ink));
+        Make.Add<RiverAirBubble>(Thing("Air", start, 5f, 1f), "m_airAmount", 10f);
+        Mine(start, 11f, explosion);
+        Thing("Coral", start, 13f, -3f).AddComponent<RiverCoral>();
+        // A fish swimming left at 2 a second, met about 5.6 s into the swim; it hurts on every touch.
+        GameObject fish = Spawnable<MoveHorizontally>("Enemy", start, 21f);
+        Make.Add<EnemyInfo>(fish, "onlyAttackOnce", false);
+        fish.AddComponent<RiverEnemyAttackable>();
+
+        BaseLevelChunk middle = Chunk("RiverChunkMiddle", 0f);
+        Coin("Coin2", middle, 3f);
+        Gator(middle, 7f);
+
+        BaseLevelChunk end = Chunk("RiverChunkEnd", 0f);
+        Coin("Coin3", end, -10f);
+        Thing("SkillShot", end, -9f).AddComponent<RiverSkillShotStart>();
+        Thing("SkillShotEnd", end, -5f).AddComponent<RiverSkillShotEnd>();
+        Thing("End", end, 11f, 0f, 14f).AddComponent<RiverEndLevelVine>();
+
+        // Rank 2 swims the same chunks.
+        foreach (string key in new[] { "rl01", "rl02" })
+            EngineHost.RegisterResource("LevelPrefabs/" + key, Level(key, start, middle, end));
     }
 
     /// <summary>Adds this area's game manager to the given object, with the area's own objects in the scene; LevelScene sets the shared fields.</summary>
     public static BaseGameManager BuildScene(GameObject managerObject, Camera mainCamera)
     {
-        return managerObject.AddComponent<RiverGameManager>();
+        Make.Add<RiverPrefabHolder>(Make.Go("RiverPrefabHolder"), "m_checkpointPrefab", s_checkpoint.GetComponent<Checkpoint>(),
+            "m_backgroundPrefabs", new GameObject[0]);
+
+        // The camera keeps 6 ahead of Jack; the backdrop behind the water is what a drag's ray lands on.
+        mainCamera.transform.position = new Vector3(kSpawnPoint.x + 6f, 3f, -10f);
+        RiverCameraFollow follow = mainCamera.gameObject.AddComponent<RiverCameraFollow>();
+        Make.Box(Make.Go("Backdrop", mainCamera.gameObject, 0f, 0f, 30f), 200f, 100f, 1f, false);
+
+        // The ink splat in front of the camera; its animated part shows while it plays.
+        GameObject ink = Make.Go("InkSplat", mainCamera.gameObject, 0f, 0f, 5f);
+        GameObject splat = Make.Sprite("Ink", ink, "InkSplat").gameObject;
+        splat.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Particles/Additive"));
+        InkSplat inkSplat = Make.Add<InkSplat>(ink, "m_animation", splat.AddComponent<Animation>());
+
+        Make.Go("RiverScreen").AddComponent<HostRiverScreen>();
+        return Make.Add<RiverGameManager>(managerObject, "m_riverCameraFollow", follow, "m_inkSplat", inkSplat,
+            "m_originalSpawnPoint", kSpawnPoint);
+    }
+
+    /// <summary>The swimming Jack: his collider, model, helmets, power-up effects, punch and dash effect.</summary>
+    private static GameObject Jack(string key, Attack attack, GameObject swimFast, GameObject magnetField)
+    {
+        GameObject jack = Make.Go(key);
+        Make.Box(jack, 1f, 2f, 1f);
+        GameObject model = Make.Go("Model", jack);
+        Material skin = new Material(Shader.Find("Diffuse"));
+        model.AddComponent<MeshRenderer>().material = skin;
+        GameObject helmet = Make.Go("Helmet", jack);
+        GameObject magnetHelmet = Make.Go("HelmetMagnet", jack);
+        GameObject deepSea = Make.Go("HelmetDeepSea", jack);
+        GameObject neckPiece = Make.Go("HelmetNeckPiece", jack);
+        foreach (GameObject off in new[] { magnetHelmet, deepSea, neckPiece })
+            off.SetActive(false);
+        GameObject superJack = Make.Go("SuperJack", jack);
+        superJack.AddComponent<ParticleSystem>();
+        Make.Add<SuperJackEffect>(superJack, "Model", model, "Helmet", helmet, "Invert", new Material(skin));
+        Make.Add<RiverCharacter>(jack,
+            "m_animation", model.AddComponent<Animation>(),
+            "m_characterMaterial", model,
+            "m_coinMagnetFieldPrefab", magnetField,
+            "m_helmetNormal", helmet,
+            "m_helmetCoinMagnet", magnetHelmet,
+            "m_superJackEffect", superJack.GetComponent<SuperJackEffect>(),
+            "m_breathCriticalAudio", Make.Go("BreathCritical", jack).AddComponent<AudioSource>(),
+            "m_attackPrefab", attack,
+            "m_swimFastEffectPrefab", swimFast,
+            "m_HelmetDeepSea", deepSea,
+            "m_HelmetNeckPiece", neckPiece);
+        return jack;
+    }
+
+    /// <summary>A chunk prefab 30 wide around its pivot at x; its own box, at its right edge, is the end-of-chunk trigger.</summary>
+    private static BaseLevelChunk Chunk(string name, float x)
+    {
+        GameObject chunk = Make.Go(name, null, x);
+        Make.Box(chunk, 1f, 14f, 4f).center = new Vector3(kChunkHalfWidth, kSpawnPoint.y, 0f);
+        return Make.Add<RiverLevelChunk>(chunk, "m_leftMost", Make.Go("LeftMost", chunk, -kChunkHalfWidth).transform,
+            "m_rightMost", Make.Go("RightMost", chunk, kChunkHalfWidth).transform);
+    }
+
+    /// <summary>A trigger box in the chunk, at x from its pivot and dy from Jack's line.</summary>
+    private static GameObject Thing(string name, BaseLevelChunk chunk, float x, float dy = 0f, float height = 2f)
+    {
+        GameObject go = Make.Go(name, chunk.gameObject, x, kSpawnPoint.y + dy);
+        Make.Box(go, 1f, height, 2f);
+        return go;
+    }
+
+    private static GameObject Spawnable<T>(string name, BaseLevelChunk chunk, float x) where T : WaitForSignalSpawnable
+    {
+        GameObject go = Thing(name, chunk, x);
+        go.AddComponent<T>();
+        return go;
+    }
+
+    private static void Coin(string name, BaseLevelChunk chunk, float x)
+    {
+        GameObject coin = Thing(name, chunk, x);
+        coin.tag = "Coin";
+        Material single = new Material(Shader.Find("Diffuse"));
+        MeshRenderer renderer = coin.AddComponent<MeshRenderer>();
+        renderer.material = single;
+        Make.Add<Coin>(coin, "coinSingle", single, "coinDouble", new Material(single), "coinMeshRenderer", renderer);
+    }
+
+    /// <summary>A piranha that waits its delay, then lunges 15 to the left and back, again and again; punching kills it.</summary>
+    private static void Piranha(string name, BaseLevelChunk chunk, float x, float delay)
+    {
+        GameObject piranha = Spawnable<Piranha>(name, chunk, x);
+        Make.Set(piranha.GetComponent<Piranha>(), "m_initialDelay", delay);
+        piranha.AddComponent<EnemyInfo>();
+        piranha.AddComponent<RiverEnemyAttackable>();
+    }
+
+    /// <summary>A gator that lunges at Jack once he swims into its sense trigger ("GatorSense").</summary>
+    private static void Gator(BaseLevelChunk chunk, float x)
+    {
+        GameObject gator = Thing("Gator", chunk, x);
+        GameObject sense = Make.Go("GatorSense", gator, -4f);
+        Make.Box(sense, 8f, 14f, 4f);
+        gator.AddComponent<EnemyInfo>();
+        gator.AddComponent<RiverEnemyAttackable>();
+        Make.Add<RiverGator>(gator, "m_eventTrigger", sense.AddComponent<EventTrigger>(), "m_animation", gator.AddComponent<Animation>());
+    }
+
+    /// <summary>A mine that costs HP on contact and blows up; "MineSense" is its player detection trigger.</summary>
+    private static void Mine(BaseLevelChunk chunk, float x, GameObject explosion)
+    {
+        GameObject mine = Thing("Mine", chunk, x);
+        GameObject sense = Make.Go("MineSense", mine);
+        Make.Box(sense, 6f, 6f, 4f);
+        mine.AddComponent<EnemyInfo>();
+        Make.Add<Mine>(mine, "m_playerDetectionTrigger", sense.AddComponent<EventTrigger>(), "m_mineModel", Make.Go("MineModel", mine),
+            "m_explosionFXPrefab", explosion);
+    }
+
+    /// <summary>The level prefab: RiverLevel with its chunk data, the middle chunk holding a checkpoint.</summary>
+    private static GameObject Level(string key, BaseLevelChunk start, BaseLevelChunk middle, BaseLevelChunk end)
+    {
+        Type dataType = typeof(BaseLevel).GetNestedType("LevelChunkData", BindingFlags.NonPublic);
+        BaseLevelChunk[] chunks = { start, middle, end };
+        Array data = Array.CreateInstance(dataType, chunks.Length);
+        for (int i = 0; i < chunks.Length; i++)
+        {
+            object chunkData = Activator.CreateInstance(dataType);
+            Make.Set(chunkData, "levelChunk", chunks[i]);
+            Make.Set(chunkData, "hasCheckpoint", chunks[i] == middle);
+            data.SetValue(chunkData, i);
+        }
+        GameObject level = Make.Go(key);
+        Make.Add<RiverLevel>(level, "m_chunkData", data);
+        return level;
+    }
+}
+
+/// <summary>
+/// The screen's part for what `show` can't read off a widget: Jack's place on screen as a label "Jack: x, y",
+/// and the breath bar's fill as a label "Breath: NN%" on the bar (shown while the bar is).
+/// </summary>
+public class HostRiverScreen : MonoBehaviour
+{
+    private UILabel m_jackLabel, m_breathLabel;
+    private UIPanel m_breathClip;
+    private float m_breathFull;
+
+    private void Start()
+    {
+        GameHUD hud = (GameHUD)FindObjectOfType(typeof(GameHUD));
+        PercentageBar bar = (PercentageBar)Make.Get(hud, "m_breathPercentageBar");
+        m_breathClip = (UIPanel)Make.Get(bar, "m_fillClipPanel");
+        m_breathFull = ((Vector2)Make.Get(bar, "m_maxClipPanelSize")).x;
+        m_breathLabel = Make.Label("Breath", bar.gameObject);
+        m_jackLabel = Make.Label("Jack", (GameObject)Make.Get(hud, "m_HUDRoot"));
+    }
+
+    private void LateUpdate()
+    {
+        BasePlayerCharacter jack = (BasePlayerCharacter)FindObjectOfType(typeof(BasePlayerCharacter));
+        if (jack != null)
+            m_jackLabel.text = jack.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture) + ", " +
+                jack.transform.position.y.ToString("0.0", CultureInfo.InvariantCulture);
+        m_breathLabel.text = Mathf.RoundToInt(100f * m_breathClip.clipRange.z / m_breathFull) + "%";
     }
 }

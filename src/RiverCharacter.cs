@@ -449,7 +449,7 @@ public class RiverCharacter : BasePlayerCharacter
                 m_swimFastEffect.SetActive(false);
 
                 StopCoroutine("SwimSlow");
-                StartCoroutine(Attacking());
+                StartCoroutine("Attacking");
 
                 if (m_animation != null)
                 {

@@ -24,6 +24,6 @@ public class TweenAlpha : UITweener
 
     protected override void OnUpdate(float factor, bool isFinished)
     {
-        alpha = Mathf.Lerp(from, to, factor);
+        alpha = from * (1f - factor) + to * factor;
     }
 }

@@ -74,7 +74,7 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return name + " (" + GetType().FullName + ")";
+            return m_destroyed ? "null" : name + " (" + GetType().FullName + ")";
         }
 
         public static void Destroy(Object obj)

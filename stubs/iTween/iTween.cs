@@ -175,9 +175,9 @@ public class iTween : MonoBehaviour
         float smoothTime = time * 0.05f;
         Vector3 current = target.transform.position;
         target.transform.position = new Vector3(
-            SmoothStep(current.x, position.x, smoothTime),
-            SmoothStep(current.y, position.y, smoothTime),
-            SmoothStep(current.z, position.z, smoothTime));
+            DampStep(current.x, position.x, smoothTime),
+            DampStep(current.y, position.y, smoothTime),
+            DampStep(current.z, position.z, smoothTime));
     }
 
     public static void Stop(GameObject target)
@@ -313,8 +313,8 @@ public class iTween : MonoBehaviour
                 mTo = (Vector3)mArgs["amount"];
                 break;
             case "colorto":
-                Renderer r = renderer;
-                mColorFrom = r != null ? r.material.color : Color.white;
+                Material mat = TargetMaterial();
+                mColorFrom = mat != null ? mat.color : Color.white;
                 mColorTo = mArgs.Contains("color") ? (Color)mArgs["color"] : mColorFrom;
                 mColorTo.r = GetFloat(mArgs, "r", mColorTo.r);
                 mColorTo.g = GetFloat(mArgs, "g", mColorTo.g);
@@ -327,6 +327,12 @@ public class iTween : MonoBehaviour
             float distance = (mTo - mFrom).magnitude;
             mTime = distance / GetFloat(mArgs, "speed", 1f);
         }
+    }
+
+    Material TargetMaterial()
+    {
+        Renderer r = renderer;
+        return r != null ? r.material : null;
     }
 
     // The x, y, z arguments: replace the vector's axes, or multiply the base's axes.
@@ -349,11 +355,12 @@ public class iTween : MonoBehaviour
         float f = Ease(mEase, p);
         if (mType == "color")
         {
-            Renderer r = renderer;
-            if (r != null) r.material.color = mColorFrom + (mColorTo - mColorFrom) * f;
+            Material mat = TargetMaterial();
+            if (mat != null) mat.color = mColorFrom * (1f - f) + mColorTo * f;
             return;
         }
-        Vector3 value = mFrom + (mTo - mFrom) * f;
+        // This form lands exactly on both ends.
+        Vector3 value = mFrom * (1f - f) + mTo * f;
         switch (mType + mMethod)
         {
             case "moveto":
@@ -482,7 +489,7 @@ public class iTween : MonoBehaviour
     }
 
     // One frame of a critically damped approach from rest (Unity's SmoothDamp with zero velocity).
-    static float SmoothStep(float current, float target, float smoothTime)
+    static float DampStep(float current, float target, float smoothTime)
     {
         float dt = Time.deltaTime;
         smoothTime = Mathf.Max(0.0001f, smoothTime);

@@ -1,0 +1,93 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The River level (L9) through the River scene as host/ builds it: swimming, the punch, the end vine,
+/// and the breath and hit rules. Each test opens River rank 1 from the menu and closes the power-up menu.</summary>
+public class RiverTests : EngineTest
+{
+    private readonly StringWriter m_out = new StringWriter();
+    private readonly HostSession m_session;
+
+    public RiverTests()
+    {
+        LevelCompletionManager.SetLevelComplete(new LevelData(LevelArea.Mountain, 1));
+        m_session = new HostSession(m_out);
+        Run("wait 0.1", "click Play", "click River 1", "wait 2", "click Go");
+    }
+
+    private string Run(params string[] commands)
+    {
+        m_out.GetStringBuilder().Clear();
+        foreach (string command in commands)
+            m_session.Execute(command);
+        return m_out.ToString();
+    }
+
+    /// <summary>The text the screen shows for that name (`show`), or null when it is not on screen.</summary>
+    private string Shown(string name)
+    {
+        foreach (string line in Run("show").Split('\n'))
+        {
+            if (line.StartsWith(name + ": "))
+                return line.Substring(name.Length + 2).TrimEnd('\r');
+        }
+        return null;
+    }
+
+    private int Breath()
+    {
+        return int.Parse(Shown("Breath").TrimEnd('%'));
+    }
+
+    private static float JackX
+    {
+        get { return Object.FindObjectOfType<RiverCharacter>().transform.position.x; }
+    }
+
+    [Fact]
+    public void L9_JackSwimsRightAPunchKillsAPiranhaAndTheEndVineShowsTheKills()
+    {
+        Assert.Equal("RiverScene", Application.loadedLevelName);
+        float x = JackX;
+        Run("wait 1.5");
+        Assert.InRange(JackX - x, 5f, 6f);
+        Run("tap", "wait 0.5");
+        Assert.Equal(1, (int)Make.Get(BaseGameManager.Instance, "m_numEnemiesKilled"));
+        Assert.Contains("Nothing to touch: Piranha", Run("wait 2", "touch Piranha"));
+        Run("touch End", "wait 3");
+        Assert.NotNull(Shown("ResultTime"));
+        Assert.Equal("1", Shown("EnemiesKilled"));
+    }
+
+    [Fact]
+    public void BreathRunningOutDrownsJack()
+    {
+        Run("wait 29");
+        Assert.InRange(Breath(), 1, 4);
+        Assert.Null(Shown("FailureMessage"));
+        Run("wait 3");
+        Assert.NotNull(Shown("FailureMessage"));
+        Assert.Equal(6, BaseGameManager.Instance.CharacterHP);
+    }
+
+    [Fact]
+    public void AirRestoresBreathUpToTheMost()
+    {
+        Run("wait 10");
+        int before = Breath();
+        Run("touch Air");
+        Assert.InRange(Breath() - before, 24, 26);
+        Run("touch Air", "touch Air");
+        Assert.Equal(100, Breath());
+    }
+
+    [Fact]
+    public void AHitDuringAPunchKeepsItsSlowdown()
+    {
+        Run("tap", "touch Enemy");
+        float x = JackX;
+        Run("wait 0.6");
+        Assert.InRange(JackX - x, 1f, 1.4f);
+    }
+}
