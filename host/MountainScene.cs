@@ -1,17 +1,224 @@
-// TODO(H-level): the shared level tests `touch` these objects in the rank-1 level: "Coin" (+1 coin), "Checkpoint", "Enemy" (takes HP; touched again 3 s later takes more), "End" (finishes the level); the player's collider sits on its BasePlayerCharacter object.
 // The MountainScene's own part: the Mountain level prefabs, characters and the objects only this area's scene holds.
+using System;
+using System.Reflection;
 using UnityEngine;
 
 public static class MountainScene
 {
+    private const int kGroundLayer = 11;        // "MountainGround", which JackMountain's and DroneRocket's raycasts look for
+    private const int kPlayerLayer = 10;        // DroneTrigger's player layer
+    private const float kGroundTop = -1.5f;
+    private static readonly Vector3 kSpawnPoint = new Vector3(-4f, kGroundTop + 0.05f, 0f);
+
+    private static GameObject s_checkpoint;
+
     /// <summary>Registers this area's Resources; called inside EngineHost.Assets().</summary>
     public static void RegisterResources()
     {
+        foreach (string key in new[] { "JackMountain", "JackMountain_V2", "JackMountain_V3" })
+            EngineHost.RegisterResource(key, Jack(key));
+        EngineHost.RegisterResource("MOUNTAIN/Drone", Drone());
+
+        // The checkpoint RiverLevel spawns at the left edge of a chunk marked hasCheckpoint: its trigger is the child "Checkpoint".
+        s_checkpoint = Make.Go("CheckpointFlag");
+        GameObject trigger = Make.Go("Checkpoint", s_checkpoint, 0f, 3f);
+        Make.Box(trigger, 2f, 6f, 10f);
+        Make.Add<Checkpoint>(s_checkpoint, "m_respawnPoint", Make.Go("RespawnPoint", s_checkpoint, 0f, 0.05f).transform,
+            "m_eventTrigger", trigger.AddComponent<EventTrigger>());
+
+        // Chunks of 40 units, laid end to end from x -10: the start, the middle (its checkpoint at its left edge, x 30) and the
+        // finish (a rock at x 80 to jump, the gap at 92-94, the end at 105); rank 2 runs the middle twice.
+        GameObject start = Chunk("Start", -2f, 4f);
+        Thing<MountainDeadly>("DeadlyZone", start, 12f, 1f);
+        GameObject middle = Chunk("Middle", 0f, 8f);
+        Make.Box(Make.Go("DroneTrigger", middle, -14f, 3f), 1f, 8f, 10f).gameObject.AddComponent<DroneTrigger>();
+        Thing<MountainSpring>("Spring", middle, -8f, 0.25f);
+        Thing<MountainStun>("Stun", middle, -2f, 1f);
+        Boulder(middle, 14f);
+        GameObject finish = Chunk("Finish", -4f, 8f);
+        Rock("Rock", finish, -10f, 1f);
+        Make.Box(Make.Go("Pit", finish, 3f, kGroundTop - 2.5f), 2f, 3f, 10f).gameObject.AddComponent<MountainPitfall>();
+        Make.Add<MountainEndLevel>(Make.Box(Make.Go("End", finish, 15f, 3f), 1f, 8f, 10f).gameObject);
+        Rock("EndWall", finish, 20.5f, 10f);
+        // The finish chunk's ground has a 2-unit gap (x 2 to 4, the pit below it) before the end.
+        GameObject ground = finish.transform.Find("Ground").gameObject;
+        ground.transform.localPosition = new Vector3(-9f, kGroundTop - 1.5f, 0f);
+        ground.GetComponent<BoxCollider>().size = new Vector3(22f, 3f, 10f);
+        Solid(Make.Go("Ground2", finish, 12f, kGroundTop - 1.5f), 16f, 3f);
+        Solid(Make.Go("PitFloor", finish, 3f, kGroundTop - 6f), 2f, 1f);
+
+        EngineHost.RegisterResource("LevelPrefabs/ml01", Level("ml01", start, false, middle, true, finish, false));
+        EngineHost.RegisterResource("LevelPrefabs/ml02", Level("ml02", start, false, middle, true, middle, true, finish, false));
     }
 
     /// <summary>Adds this area's game manager to the given object, with the area's own objects in the scene; LevelScene sets the shared fields.</summary>
     public static BaseGameManager BuildScene(GameObject managerObject, Camera mainCamera)
     {
-        return managerObject.AddComponent<MountainGameManager>();
+        MountainCameraFollow cameraFollow = mainCamera.gameObject.AddComponent<MountainCameraFollow>();
+        mainCamera.transform.position = kSpawnPoint + new Vector3(4.3f, 3f, -90f);
+        Make.Add<RiverPrefabHolder>(Make.Go("LevelPrefabHolder"), "m_checkpointPrefab", s_checkpoint.GetComponent<Checkpoint>(),
+            "m_backgroundPrefabs", new GameObject[0]);
+
+        // Jack hangs from the intro helicopter, 3 units above the spawn point; the hang point turns him upright.
+        GameObject intro = Make.Go("IntroHelicopter", null, kSpawnPoint.x, kSpawnPoint.y + 3f);
+        Animation introAnimation = intro.AddComponent<Animation>();
+        introAnimation.AddClip(new AnimationClip(), "IntroFlyBy");
+        introAnimation.clip = introAnimation.GetClip("IntroFlyBy");
+        GameObject hangPoint = Make.Go("HangPoint", intro);
+        hangPoint.transform.rotation = Quaternion.Inverse(Quaternion.Euler(180f, 90f, 90f));
+        MountainHelicopter chaser = Make.Go("Helicopter").AddComponent<MountainHelicopter>();
+
+        return Make.Add<MountainGameManager>(managerObject,
+            "m_originalSpawnPoint", kSpawnPoint,
+            "m_mountainCameraFollow", cameraFollow,
+            "m_mountainHelicopter", chaser,
+            "m_introHelicopterAnimation", introAnimation,
+            "m_introHelicopterParentObj", hangPoint.transform,
+            "m_caughtByHelicopterAudio", Make.Go("CaughtSound", managerObject).AddComponent<AudioSource>());
+    }
+
+    /// <summary>The runner: capsule on his feet, rigidbody, animations, helmets, super-jack effect and sounds.</summary>
+    private static GameObject Jack(string name)
+    {
+        GameObject jack = Make.Go(name);
+        jack.tag = "Player";
+        jack.layer = kPlayerLayer;
+        Rigidbody body = jack.AddComponent<Rigidbody>();
+        CapsuleCollider capsule = jack.AddComponent<CapsuleCollider>();
+        capsule.center = new Vector3(0f, 1f, 0f);
+        capsule.height = 2f;
+        capsule.radius = 0.5f;
+        GameObject model = Make.Go("Model", jack);
+        model.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+        Animation animation = model.AddComponent<Animation>();
+        foreach (string clip in new[] { "Run", "Jump", "Slide", "Dive", "RunHit", "RunDie", "HangOnChopper" })
+            animation.AddClip(new AnimationClip(), clip);
+        GameObject helmet = Make.Go("HelmetNormal", jack, 0f, 2f);
+        helmet.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
+        GameObject magnetHelmet = Make.Go("HelmetMagnet", jack, 0f, 2f);
+        magnetHelmet.SetActive(false);
+        GameObject superMagnetHelmet = Make.Go("HelmetSuperMagnet", jack, 0f, 2f);
+        superMagnetHelmet.SetActive(false);
+        GameObject effect = Make.Go("SuperJackEffect", jack, 0f, 1f);
+        effect.AddComponent<ParticleSystem>();
+        SuperJackEffect superJack = Make.Add<SuperJackEffect>(effect, "Invert", new Material(Shader.Find("Diffuse")), "Model", model, "Helmet", helmet);
+
+        GameObject magnetField = Make.Go("CoinMagnetField");
+        magnetField.AddComponent<SphereCollider>().radius = 5f;
+        magnetField.GetComponent<SphereCollider>().isTrigger = true;
+        magnetField.AddComponent<MagneticCoinField>();
+
+        Make.Add<JackMountain>(jack,
+            "m_animation", animation,
+            "m_characterMaterial", model,
+            "m_coinMagnetFieldPrefab", magnetField,
+            "m_helmetNormal", helmet,
+            "m_helmetCoinMagnet", magnetHelmet,
+            "m_helmetSuperCoinMagnet", superMagnetHelmet,
+            "m_superJackEffect", superJack,
+            "m_invincibilityAudio", Make.Go("InvincibilityAudio", jack).AddComponent<AudioSource>(),
+            "m_magnetAudio", Make.Go("MagnetAudio", jack).AddComponent<AudioSource>(),
+            "m_runFastEffectPrefab", Make.Go("RunFastEffect"),
+            "m_runFastEffectOffset", new Vector3(-0.5f, 1f, 0f),
+            "m_jump1Audio", Make.Go("Jump1Audio", jack).AddComponent<AudioSource>(),
+            "m_jump2Audio", Make.Go("Jump2Audio", jack).AddComponent<AudioSource>(),
+            "m_finishLevelAudio", new AudioClip());
+        return jack;
+    }
+
+    /// <summary>"MOUNTAIN/Drone": flies in over the runner and drops three rockets that skim the ground towards him.</summary>
+    private static GameObject Drone()
+    {
+        GameObject rocket = Make.Go("Rocket");
+        Make.Box(rocket, 1f, 0.5f, 1f);
+        GameObject trail = Make.Go("Trail", rocket);
+        trail.SetActive(false);
+        Make.Add<DroneRocket>(rocket, "explosion", Make.Go("Explosion"), "rocketTrail", trail);
+        rocket.AddComponent<EnemyInfo>();
+        GameObject drone = Make.Go("Drone");
+        Make.Add<Drone>(drone, "prefabRocket", rocket);
+        return drone;
+    }
+
+    /// <summary>A level chunk: its left and right edges, its end trigger, the ground, and the coin and enemy at these x offsets.</summary>
+    private static GameObject Chunk(string name, float coinX, float enemyX)
+    {
+        GameObject chunk = Make.Go(name, null, 10f);
+        Make.Box(chunk, 1f, 20f, 10f).center = new Vector3(19.5f, 0f, 0f);
+        Make.Add<BaseLevelChunk>(chunk, "m_leftMost", Make.Go("LeftMost", chunk, -20f, kGroundTop).transform,
+            "m_rightMost", Make.Go("RightMost", chunk, 20f, kGroundTop).transform);
+        Solid(Make.Go("Ground", chunk, 0f, kGroundTop - 1.5f), 40f, 3f);
+
+        GameObject coin = Make.Go(name == "Start" ? "Coin" : name + "Coin", chunk, coinX, kGroundTop + 1f);
+        coin.tag = "Coin";
+        coin.AddComponent<SphereCollider>().isTrigger = true;
+        Material single = new Material(Shader.Find("Diffuse"));
+        Make.Add<Coin>(coin, "coinSingle", single, "coinDouble", new Material(Shader.Find("Diffuse")), "coinMeshRenderer", Renderer(coin, single));
+
+        // The enemy hurts on contact; its head is the weak spot a stomp hits (a bounce and a coin).
+        GameObject enemy = Make.Go(name == "Start" ? "Enemy" : name + "Enemy", chunk, enemyX, kGroundTop + 0.75f);
+        Make.Box(enemy, 1f, 1.5f, 10f);
+        Make.Add<EnemyInfo>(enemy, "onlyAttackOnce", false);
+        GameObject head = Make.Go(enemy.name + "Head", enemy, 0f, 1f);
+        Make.Box(head, 1f, 0.5f, 10f);
+        Make.Add<Enemy>(enemy, "m_weakSpotTrigger", head.AddComponent<EventTrigger>());
+        return chunk;
+    }
+
+    private static MeshRenderer Renderer(GameObject go, Material material)
+    {
+        MeshRenderer renderer = go.AddComponent<MeshRenderer>();
+        renderer.material = material;
+        return renderer;
+    }
+
+    /// <summary>A solid box on the ground layer, centred on the object.</summary>
+    private static void Solid(GameObject go, float width, float height)
+    {
+        go.layer = kGroundLayer;
+        Make.Box(go, width, height, 10f, false);
+    }
+
+    /// <summary>A solid rock standing on the ground: it stops the runner until he jumps over it.</summary>
+    private static void Rock(string name, GameObject chunk, float x, float height)
+    {
+        Solid(Make.Go(name, chunk, x, kGroundTop + height / 2f), 1f, height);
+    }
+
+    /// <summary>A trigger of the given height standing on the ground, with the component that reacts to the runner.</summary>
+    private static T Thing<T>(string name, GameObject chunk, float x, float height) where T : Component
+    {
+        GameObject go = Make.Go(name, chunk, x, kGroundTop + height / 2f);
+        Make.Box(go, 1f, height, 10f);
+        return go.AddComponent<T>();
+    }
+
+    /// <summary>A boulder waiting on the slope ahead; the runner entering its zone sets it rolling towards him.</summary>
+    private static void Boulder(GameObject chunk, float x)
+    {
+        GameObject boulder = Make.Go("Boulder", chunk, x, kGroundTop + 1.01f);
+        boulder.AddComponent<Rigidbody>();
+        boulder.AddComponent<SphereCollider>().radius = 1f;
+        GameObject zone = Make.Go("BoulderZone", boulder, -10f, 2f);
+        Make.Box(zone, 1f, 8f, 10f);
+        Make.Add<BoulderObstacle>(boulder, "m_eventTrigger", zone.AddComponent<EventTrigger>(),
+            "m_enemyInfo", boulder.AddComponent<EnemyInfo>(), "m_audioSource", Make.Go("RollSound", boulder).AddComponent<AudioSource>());
+    }
+
+    /// <summary>A level prefab: RiverLevel (the code's one BaseLevel) lays out the chunks, given as pairs of chunk and hasCheckpoint.</summary>
+    private static GameObject Level(string key, params object[] chunks)
+    {
+        Type dataType = typeof(BaseLevel).GetNestedType("LevelChunkData", BindingFlags.NonPublic);
+        Array data = Array.CreateInstance(dataType, chunks.Length / 2);
+        for (int i = 0; i < data.Length; i++)
+        {
+            object item = System.Activator.CreateInstance(dataType);
+            Make.Set(item, "levelChunk", ((GameObject)chunks[2 * i]).GetComponent<BaseLevelChunk>());
+            Make.Set(item, "hasCheckpoint", chunks[2 * i + 1]);
+            data.SetValue(item, i);
+        }
+        GameObject level = Make.Go(key);
+        Make.Add<RiverLevel>(level, "m_chunkData", data);
+        return level;
     }
 }

@@ -74,7 +74,7 @@ public static class RiverScene
 
         // The ink splat in front of the camera; its animated part shows while it plays.
         GameObject ink = Make.Go("InkSplat", mainCamera.gameObject, 0f, 0f, 5f);
-        GameObject splat = Make.Sprite("Ink", ink, "InkSplat").gameObject;
+        GameObject splat = Make.Sprite("Splat", ink, "InkSplat").gameObject;
         splat.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Particles/Additive"));
         InkSplat inkSplat = Make.Add<InkSplat>(ink, "m_animation", splat.AddComponent<Animation>());
 

@@ -1,5 +1,6 @@
 // Stand-in for Unity's Physics and ForceMode: gravity, raycasts against the colliders' world
-// boxes, and a plain step that moves rigidbodies by their velocity (no collision response).
+// boxes, and a plain step that moves rigidbodies by their velocity and keeps them out of solid
+// static colliders (the only collision response).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -106,6 +107,40 @@ namespace UnityEngine
                 Rigidbody body = o as Rigidbody;
                 if (body == null || !body.gameObject.activeInHierarchy) continue;
                 body.Step(dt);
+                PushOut(body);
+            }
+        }
+
+        const float kContactOffset = 0.01f;
+
+        // The plainest contact: a moving body's solid colliders are pushed out of the solid colliders
+        // of objects without a rigidbody, along the axis of least overlap (to the contact offset),
+        // and lose their speed into that face. No other response, and no collision messages.
+        static void PushOut(Rigidbody body)
+        {
+            if (body.isKinematic || body.IsSleeping()) return;
+            foreach (Collider own in body.GetComponents<Collider>())
+            {
+                if (!own.enabled || own.isTrigger) continue;
+                foreach (Collider other in SceneColliders())
+                {
+                    if (other.isTrigger || other.attachedRigidbody != null) continue;
+                    Bounds a = own.bounds, b = other.bounds;
+                    if (!a.Intersects(b)) continue;
+                    int axis = 0;
+                    float push = float.PositiveInfinity;
+                    for (int i = 0; i < 3; i++)
+                    {
+                        float up = b.max[i] - a.min[i], down = a.max[i] - b.min[i];
+                        if (up < Mathf.Abs(push)) { axis = i; push = up; }
+                        if (down < Mathf.Abs(push)) { axis = i; push = -down; }
+                    }
+                    Vector3 move = Vector3.zero;
+                    move[axis] = push + (push < 0f ? -kContactOffset : kContactOffset);
+                    body.transform.position = body.transform.position + move;
+                    Vector3 v = body.velocity;
+                    if (v[axis] * move[axis] < 0f) { v[axis] = 0f; body.velocity = v; }
+                }
             }
         }
     }
