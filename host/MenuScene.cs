@@ -68,7 +68,7 @@ public static class MenuScene
 
         // Created after level select, so LevelSelectMenu fills its ScrollList before this Start shows a rank.
         GameObject title = Make.Go("Title");
-        Make.Label("Title", title, "Army Academy").transform.localPosition = new Vector3(0f, 0.6f, 0f);
+        Make.Label("Title", title, "Main Menu").transform.localPosition = new Vector3(0f, 0.6f, 0f);
         Make.Add<MainMenuController>(Make.Go("Main Menu"),
             "m_titleScreenRoot", title,
             "m_levelSelectPanel", levelSelect,

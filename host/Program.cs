@@ -183,9 +183,18 @@ public class HostSession
     private void Touch(string name)
     {
         BasePlayerCharacter player = (BasePlayerCharacter)UnityEngine.Object.FindObjectOfType(typeof(BasePlayerCharacter));
-        GameObject trigger = GameObject.Find(name);
-        Collider triggerCollider = trigger != null ? trigger.GetComponentInChildren<Collider>() : null;
         Collider playerCollider = player != null ? player.GetComponentInChildren<Collider>() : null;
+        Collider triggerCollider = null;
+        foreach (Collider collider in UnityEngine.Object.FindObjectsOfType(typeof(Collider)))
+        {
+            // An enabled collider on an active object of that name, or below it; a switched-off one is entered by nothing.
+            if (triggerCollider != null || !collider.enabled || !collider.gameObject.activeInHierarchy || player == null || collider.transform.IsChildOf(player.transform))
+                continue;
+            for (Transform t = collider.transform; t != null && triggerCollider == null; t = t.parent)
+                if (t.name == name)
+                    triggerCollider = collider;
+        }
+        GameObject trigger = triggerCollider != null ? triggerCollider.gameObject : null;
         if (triggerCollider == null || playerCollider == null)
         {
             m_out.WriteLine("Nothing to touch: " + name);

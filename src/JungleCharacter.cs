@@ -75,7 +75,7 @@ public class JungleCharacter : BasePlayerCharacter
 	// Whether or not the character is climbing up/down the chain of vines
 	bool isClimbing;
 	
-	public bool isAlive;
+	public bool isAlive { get { return m_isAlive; } set { m_isAlive = value; } }
 	
 #region Begin Default MonoBehaviour Functions
 	/*
@@ -663,10 +663,13 @@ public class JungleCharacter : BasePlayerCharacter
 	public override void Respawn(Vector3 pos)
 	{
 		// Cancels a pending freeze left over from a previous death. isInFlight is set so the
-		// following GrabOn latches on.
+		// following GrabOn latches on; without one, Jack waits at pos for the initial jump.
 		StopCoroutine("EndLevelStopMoving");
 		m_isAlive = true;
 		isInFlight = true;
 		collider.enabled = true;
+		rigidbody.useGravity = false;
+		rigidbody.velocity = Vector3.zero;
+		transform.position = pos;
 	}
 }

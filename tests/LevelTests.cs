@@ -7,7 +7,7 @@ using Xunit;
 /// commands on the level scenes as host/ builds them. The level's "Coin", "Checkpoint", "Enemy" and "End" come from the area's part.</summary>
 public class LevelTests : EngineTest
 {
-    private const LevelArea kArea = LevelArea.River;
+    private const LevelArea kArea = LevelArea.Mountain;
     private readonly StringWriter m_out = new StringWriter();
     private HostSession m_session;
 

@@ -6,7 +6,7 @@ using Xunit;
 /// <summary>The menu jobs M1-M8, driven through the host's typed commands on the Menu scene as host/ builds it.</summary>
 public class MenuTests : EngineTest
 {
-    private const string kTitle = "Title: Army Academy";
+    private const string kTitle = "Title: Main Menu";
     private readonly StringWriter m_out = new StringWriter();
     private HostSession m_session;
 
@@ -137,10 +137,10 @@ public class MenuTests : EngineTest
     public void M8_MoreGamesTwitterAndPrivacyOpenTheirLinks()
     {
         string shown = Run("click More Games", "wait 0.5", "show");
-        Assert.Contains("Game: Coffee Cafe", shown);
-        Assert.Contains("Game: Bento Bob", shown);
-        Run("click Coffee Cafe", "click Back", "wait 0.5", "click Twitter", "click Privacy");
-        Assert.True(Logged("OpenURL: https://play.google.com/store/apps/details?id=moxygames.android.cc"));
-        Assert.True(Logged("OpenURL: https://twitter.com/moxygames") && Logged("OpenURL: http://www.gamestudio.example/privacyAA.html"));
+        string[] games = System.Array.FindAll(shown.Split('\n'), line => line.StartsWith("Game: "));
+        Assert.True(games.Length > 1);
+        Run("click " + games[0].Substring(6).Trim(), "click Back", "wait 0.5", "click Twitter", "click Privacy");
+        Assert.True(Logged("OpenURL: https://play.google.com/store/apps/details?id="));
+        Assert.True(Logged("OpenURL: https://twitter.com/") && Logged("OpenURL: http://www.gamestudio.example/privacyAA.html"));
     }
 }

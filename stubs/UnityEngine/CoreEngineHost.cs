@@ -53,6 +53,8 @@ namespace UnityEngine
             Input.ResetState();
             Random.seed = 0;
             WorldReset.Reset();
+            // The scene listeners belong to the session that is ending.
+            SceneLoaded = null;
         }
 
         public static void RegisterScene(string name, Action build)
