@@ -1,6 +1,5 @@
 // The JungleScene's own part: the vines, enemies, coin sets and flag JungleChunk loads, the chunked levels, the swinging
 // Jack, the helicopter with its rope ladder and blades, the water, the hippo and the camera that follows the vines.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
@@ -174,6 +173,7 @@ public static class JungleScene
         Material skin = new Material(Shader.Find("Diffuse"));
         model.AddComponent<MeshRenderer>().material = skin;
         GameObject helmet = Make.Go("Helmet", jack);
+        helmet.AddComponent<MeshRenderer>().material = new Material(skin);
         GameObject magnetHelmet = Make.Go("HelmetMagnet", jack);
         magnetHelmet.SetActive(false);
         GameObject superJack = Make.Go("SuperJack", jack);

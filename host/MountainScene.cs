@@ -1,5 +1,6 @@
 // The MountainScene's own part: the Mountain level prefabs, characters and the objects only this area's scene holds.
 using System;
+using System.Globalization;
 using System.Reflection;
 using UnityEngine;
 
@@ -40,7 +41,7 @@ public static class MountainScene
         Make.Box(Make.Go("Pit", finish, 3f, kGroundTop - 2.5f), 2f, 3f, 10f).gameObject.AddComponent<MountainPitfall>();
         Make.Add<MountainEndLevel>(Make.Box(Make.Go("End", finish, 15f, 3f), 1f, 8f, 10f).gameObject);
         Rock("EndWall", finish, 20.5f, 10f);
-        // The finish chunk's ground has a 2-unit gap (x 2 to 4, the pit below it) before the end.
+        // The finish chunk's ground has a 2-unit gap (x 92 to 94, the pit below it) before the end.
         GameObject ground = finish.transform.Find("Ground").gameObject;
         ground.transform.localPosition = new Vector3(-9f, kGroundTop - 1.5f, 0f);
         ground.GetComponent<BoxCollider>().size = new Vector3(22f, 3f, 10f);
@@ -67,6 +68,7 @@ public static class MountainScene
         GameObject hangPoint = Make.Go("HangPoint", intro);
         hangPoint.transform.rotation = Quaternion.Inverse(Quaternion.Euler(180f, 90f, 90f));
         MountainHelicopter chaser = Make.Go("Helicopter").AddComponent<MountainHelicopter>();
+        Make.Go("HostScreen").AddComponent<HostMountainScreen>();
 
         return Make.Add<MountainGameManager>(managerObject,
             "m_originalSpawnPoint", kSpawnPoint,
@@ -220,5 +222,35 @@ public static class MountainScene
         GameObject level = Make.Go(key);
         Make.Add<RiverLevel>(level, "m_chunkData", data);
         return level;
+    }
+}
+
+/// <summary>The screen's part for what `show` can't read off a widget: where Jack is ("Jack: x, y") and how far
+/// behind him the chasing helicopter flies ("Helicopter: n behind"), as labels on the HUD.</summary>
+public class HostMountainScreen : MonoBehaviour
+{
+    private UILabel m_jackLabel, m_helicopterLabel;
+
+    private void Start()
+    {
+        GameObject hudRoot = (GameObject)Make.Get(FindObjectOfType(typeof(GameHUD)), "m_HUDRoot");
+        m_jackLabel = Make.Label("Jack", hudRoot);
+        m_helicopterLabel = Make.Label("Helicopter", hudRoot);
+    }
+
+    private void LateUpdate()
+    {
+        JackMountain jack = (JackMountain)FindObjectOfType(typeof(JackMountain));
+        MountainHelicopter helicopter = (MountainHelicopter)FindObjectOfType(typeof(MountainHelicopter));
+        if (jack == null || helicopter == null)
+            return;
+        Vector3 p = jack.transform.position;
+        m_jackLabel.text = Number(p.x) + ", " + Number(p.y);
+        m_helicopterLabel.text = Number(p.x - helicopter.transform.position.x) + " behind";
+    }
+
+    private static string Number(float value)
+    {
+        return value.ToString("0.0", CultureInfo.InvariantCulture);
     }
 }

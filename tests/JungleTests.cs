@@ -84,6 +84,7 @@ public class JungleTests : EngineTest
 
     [Theory]
     [InlineData(1, 3)]
+    [InlineData(2, 3)]
     [InlineData(4, 6)]
     public void Rules_TheWaterCostsThreeUpToRankThreeAndSixAbove(int rank, int damage)
     {
@@ -91,7 +92,7 @@ public class JungleTests : EngineTest
         SwingTo("Vine1", "Vine2");
         Run("tap", "wait 0.5", "touch Water", "wait 2");
         Assert.Equal(6 - damage, Manager.CharacterHP);
-        if (rank == 1)
+        if (damage == 3)
             Assert.Equal("on Vine2 link 2", Shown("Jack"));
         else
             Assert.NotNull(Shown("CheckpointAvailable"));

@@ -7,19 +7,18 @@ using Xunit;
 /// commands on the level scenes as host/ builds them. The level's "Coin", "Checkpoint", "Enemy" and "End" come from the area's part.</summary>
 public class LevelTests : EngineTest
 {
-    private const LevelArea kArea = LevelArea.Mountain;
     private readonly StringWriter m_out = new StringWriter();
     private HostSession m_session;
 
     /// <summary>Starts the program, opens rank 1 of the area from the menu (the areas before it count as done) with that many coins.</summary>
-    private void Play(LevelArea area, int coins = 100, string level = null)
+    private void Play(LevelArea area, int coins = 100)
     {
         for (int before = 0; before < (int)area; before++)
             LevelCompletionManager.SetLevelComplete(new LevelData((LevelArea)before, 1));
         m_session = new HostSession(m_out);
         Run("wait 0.1");
         CurrencyManager.SetCoins(coins);
-        Run("click Play", "click " + (level ?? area + " 1"), "wait 2");
+        Run("click Play", "click " + area + " 1", "wait 2");
         Assert.Equal(area + "Scene", Application.loadedLevelName);
     }
 
@@ -48,11 +47,13 @@ public class LevelTests : EngineTest
         return int.Parse(time[0]) * 60 + int.Parse(time[1]);
     }
 
-    /// <summary>Touches the end and waits for the results screen.</summary>
+    /// <summary>Touches the end (in the Jungle, once Jack swung to the last vine and the helicopter came) and waits for the results.</summary>
     private void Finish()
     {
+        for (int vine = 1; vine <= 6 && Application.loadedLevelName == "JungleScene"; vine++)
+            Run("tap", "touch Vine" + vine);
         Run("touch End");
-        for (int frames = 0; frames < 40 && Shown("ResultTime") == null; frames++)
+        for (int frames = 0; frames < 100 && Shown("ResultTime") == null; frames++)
             Run("wait 0.1");
     }
 
@@ -75,7 +76,7 @@ public class LevelTests : EngineTest
     {
         Play(area);
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<BasePlayerCharacter>());
-        Assert.NotNull(UnityEngine.Object.FindObjectOfType<BaseLevel>());
+        Assert.NotNull(Make.Get(Manager, "m_spawnedLevelGO"));
         Assert.Equal("6/6", Shown("Health"));
         Assert.Equal("000", Shown("Coins"));
         Assert.Equal("00:00", Shown("TimerLabel"));
@@ -88,7 +89,8 @@ public class LevelTests : EngineTest
         Assert.Null(Shown("PowerUpMenuTitle"));
         Assert.Equal("00:02", Shown("TimerLabel"));
         Assert.Null(Shown("CheckpointReached"));
-        Run("touch Coin", "touch Checkpoint", "touch Enemy");
+        // In the Jungle the checkpoint is a vine Jack jumps to.
+        Run("touch Coin", area == LevelArea.Jungle ? "tap" : "wait 0", "touch Checkpoint", "touch Enemy");
         Assert.Equal("001", Shown("Coins"));
         Assert.Equal("Checkpoint reached!", Shown("CheckpointReached"));
         Assert.True(Manager.CharacterHP < 6);
@@ -115,7 +117,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void L3_UsingAPowerUpRunsItsActivator()
     {
-        Play(kArea);
+        Play(LevelArea.Jungle);
         Run("click Buy Full Health", "click Confirm", "click Buy Time Reduce", "click Confirm", "click Buy Invincibility", "click Confirm");
         Run("click Go", "wait 7", "touch Enemy");
         Assert.NotEqual("6/6", Shown("Health"));
@@ -131,7 +133,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void L4_PauseResumeAndTheConfirmedRestartAndMainMenu()
     {
-        Play(LevelArea.Mountain);
+        Play(LevelArea.River);
         Run("click Go", "click Pause", "wait 0.5");
         Assert.Equal("Paused", Shown("PauseTitle"));
         Assert.Equal(0f, Time.timeScale);
@@ -140,7 +142,7 @@ public class LevelTests : EngineTest
         Assert.Equal(1f, Time.timeScale);
 
         Assert.DoesNotContain("Scene loaded", Run("click Pause", "click Restart", "click Dismiss", "wait 0.5"));
-        Assert.Contains("Scene loaded: MountainScene", Run("click Restart", "click Confirm"));
+        Assert.Contains("Scene loaded: RiverScene", Run("click Restart", "click Confirm"));
         Assert.Contains("Scene loaded: Menu", Run("click Go", "click Pause", "click MainMenu", "click Confirm"));
         Assert.True(Logged("Play Interstitial"));
     }
@@ -148,7 +150,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void L6_AtZeroHealthTheContinueRespawnsAtTheCheckpointForTwentyFiveCoins()
     {
-        Play(kArea);
+        Play(LevelArea.River);
         Run("click Go", "wait 6", "touch Checkpoint");
         Assert.True(Die());
         Assert.NotNull(Shown("CheckpointAvailable"));
@@ -167,7 +169,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void L6_TheContinueIsRefusedWithFewerThanTwentyFiveCoins()
     {
-        Play(kArea, 24);
+        Play(LevelArea.Mountain, 24);
         Run("click Go", "touch Checkpoint");
         Assert.True(Die());
         Assert.Contains("don't have enough coins to use the Checkpoint", Run("click Respawn", "show"));
@@ -186,7 +188,7 @@ public class LevelTests : EngineTest
         Play(area);
         Run("click Go", "wait 3", "touch Coin");
         Finish();
-        Assert.InRange(Seconds("ResultTime"), 3, 8);
+        Assert.InRange(Seconds("ResultTime"), 3, 12);
         Assert.Equal("02:00", Shown("BestTime"));
         Assert.Equal("1", Shown("ResultCoins"));
         Assert.Equal(LevelCompletionManager.m_ranks[area == LevelArea.Jungle ? 1 : 0], Shown("RankName"));
@@ -208,8 +210,8 @@ public class LevelTests : EngineTest
     [Fact]
     public void Rules_StarsComeFromTheHealthLeftAndTheBestTimeAndStarsAreKept()
     {
-        Play(kArea);
-        LevelData level = new LevelData(kArea, 1);
+        Play(LevelArea.Mountain);
+        LevelData level = new LevelData(LevelArea.Mountain, 1);
         Run("click Go", "wait 4", "touch Enemy");
         Assert.InRange(Manager.CharacterHP, 3, 5);
         Finish();
@@ -237,7 +239,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void L11_TutorialsShowTheirPopUpsAndTheGameResumesWhenTheyClose()
     {
-        Play(kArea);
+        Play(LevelArea.Jungle);
         Run("click Go", "touch TextTutorial", "wait 0.5");
         Assert.StartsWith("Grab the coins", Shown("TutorialText"));
         Assert.Equal(0f, Time.timeScale);
@@ -285,7 +287,7 @@ public class LevelTests : EngineTest
     [Fact]
     public void L13_TheRealMoneyStoreAnswersUnpaidAndTheAdVideoGivesNoCoins()
     {
-        Play(LevelArea.Mountain);
+        Play(LevelArea.River);
         Run("click Store", "wait 0.5");
         Assert.Equal("150 Coins", Shown("Coins150 name"));
         foreach (string product in new[] { "Coins150", "Coins1750", "RemoveAds" })
