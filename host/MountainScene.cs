@@ -1,7 +1,6 @@
 // The MountainScene's own part: the Mountain level prefabs, characters and the objects only this area's scene holds.
 using System;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 
 public static class MountainScene
@@ -48,8 +47,8 @@ public static class MountainScene
         Solid(Make.Go("Ground2", finish, 12f, kGroundTop - 1.5f), 16f, 3f);
         Solid(Make.Go("PitFloor", finish, 3f, kGroundTop - 6f), 2f, 1f);
 
-        EngineHost.RegisterResource("LevelPrefabs/ml01", Level("ml01", start, false, middle, true, finish, false));
-        EngineHost.RegisterResource("LevelPrefabs/ml02", Level("ml02", start, false, middle, true, middle, true, finish, false));
+        EngineHost.RegisterResource("LevelPrefabs/ml01", Make.Level("ml01", start, false, middle, true, finish, false));
+        EngineHost.RegisterResource("LevelPrefabs/ml02", Make.Level("ml02", start, false, middle, true, middle, true, finish, false));
     }
 
     /// <summary>Adds this area's game manager to the given object, with the area's own objects in the scene; LevelScene sets the shared fields.</summary>
@@ -205,23 +204,6 @@ public static class MountainScene
         Make.Box(zone, 1f, 8f, 10f);
         Make.Add<BoulderObstacle>(boulder, "m_eventTrigger", zone.AddComponent<EventTrigger>(),
             "m_enemyInfo", boulder.AddComponent<EnemyInfo>(), "m_audioSource", Make.Go("RollSound", boulder).AddComponent<AudioSource>());
-    }
-
-    /// <summary>A level prefab: RiverLevel (the code's one BaseLevel) lays out the chunks, given as pairs of chunk and hasCheckpoint.</summary>
-    private static GameObject Level(string key, params object[] chunks)
-    {
-        Type dataType = typeof(BaseLevel).GetNestedType("LevelChunkData", BindingFlags.NonPublic);
-        Array data = Array.CreateInstance(dataType, chunks.Length / 2);
-        for (int i = 0; i < data.Length; i++)
-        {
-            object item = System.Activator.CreateInstance(dataType);
-            Make.Set(item, "levelChunk", ((GameObject)chunks[2 * i]).GetComponent<BaseLevelChunk>());
-            Make.Set(item, "hasCheckpoint", chunks[2 * i + 1]);
-            data.SetValue(item, i);
-        }
-        GameObject level = Make.Go(key);
-        Make.Add<RiverLevel>(level, "m_chunkData", data);
-        return level;
     }
 }
 

@@ -1,7 +1,6 @@
 // The RiverScene's own part: the River level prefabs, the swimming Jack, and the objects only this area's scene holds.
 using System;
 using System.Globalization;
-using System.Reflection;
 using UnityEngine;
 
 public static class RiverScene
@@ -58,7 +57,7 @@ public static class RiverScene
 
         // Rank 2 swims the same chunks.
         foreach (string key in new[] { "rl01", "rl02" })
-            EngineHost.RegisterResource("LevelPrefabs/" + key, Level(key, start, middle, end));
+            EngineHost.RegisterResource("LevelPrefabs/" + key, Make.Level(key, start.gameObject, false, middle.gameObject, true, end.gameObject, false));
     }
 
     /// <summary>Adds this area's game manager to the given object, with the area's own objects in the scene; LevelScene sets the shared fields.</summary>
@@ -178,24 +177,6 @@ public static class RiverScene
         mine.AddComponent<EnemyInfo>();
         Make.Add<Mine>(mine, "m_playerDetectionTrigger", sense.AddComponent<EventTrigger>(), "m_mineModel", Make.Go("MineModel", mine),
             "m_explosionFXPrefab", explosion);
-    }
-
-    /// <summary>The level prefab: RiverLevel with its chunk data, the middle chunk holding a checkpoint.</summary>
-    private static GameObject Level(string key, BaseLevelChunk start, BaseLevelChunk middle, BaseLevelChunk end)
-    {
-        Type dataType = typeof(BaseLevel).GetNestedType("LevelChunkData", BindingFlags.NonPublic);
-        BaseLevelChunk[] chunks = { start, middle, end };
-        Array data = Array.CreateInstance(dataType, chunks.Length);
-        for (int i = 0; i < chunks.Length; i++)
-        {
-            object chunkData = Activator.CreateInstance(dataType);
-            Make.Set(chunkData, "levelChunk", chunks[i]);
-            Make.Set(chunkData, "hasCheckpoint", chunks[i] == middle);
-            data.SetValue(chunkData, i);
-        }
-        GameObject level = Make.Go(key);
-        Make.Add<RiverLevel>(level, "m_chunkData", data);
-        return level;
     }
 }
 

@@ -4,10 +4,8 @@ using Xunit;
 
 /// <summary>Jungle play (L8) driven through the host's typed commands on the JungleScene as host/ builds it: taps jump
 /// vine to vine (`touch VineN` is the grab contact), swipes climb, the water drowns, the helicopter ends the level.</summary>
-public class JungleTests : EngineTest
+public class JungleTests : HostTest
 {
-    private readonly StringWriter m_out = new StringWriter();
-    private HostSession m_session;
 
     private static JungleGameManager Manager { get { return (JungleGameManager)BaseGameManager.Instance; } }
     private static JungleCharacter Jack { get { return Manager.Character; } }
@@ -22,23 +20,7 @@ public class JungleTests : EngineTest
         Assert.Equal("JungleScene", Application.loadedLevelName);
     }
 
-    private string Run(params string[] commands)
-    {
-        m_out.GetStringBuilder().Clear();
-        foreach (string command in commands)
-            m_session.Execute(command);
-        return m_out.ToString();
-    }
 
-    private string Shown(string name)
-    {
-        foreach (string line in Run("show").Split('\n'))
-        {
-            if (line.StartsWith(name + ": "))
-                return line.Substring(name.Length + 2).TrimEnd('\r');
-        }
-        return null;
-    }
 
     /// <summary>Jumps and grabs each vine in turn.</summary>
     private void SwingTo(params string[] vines)

@@ -5,10 +5,8 @@ using Xunit;
 
 /// <summary>The jobs every level shares (L1-L7, L11-L13) and the rules they rest on, driven through the host's typed
 /// commands on the level scenes as host/ builds them. The level's "Coin", "Checkpoint", "Enemy" and "End" come from the area's part.</summary>
-public class LevelTests : EngineTest
+public class LevelTests : HostTest
 {
-    private readonly StringWriter m_out = new StringWriter();
-    private HostSession m_session;
 
     /// <summary>Starts the program, opens rank 1 of the area from the menu (the areas before it count as done) with that many coins.</summary>
     private void Play(LevelArea area, int coins = 100)
@@ -22,24 +20,7 @@ public class LevelTests : EngineTest
         Assert.Equal(area + "Scene", Application.loadedLevelName);
     }
 
-    private string Run(params string[] commands)
-    {
-        m_out.GetStringBuilder().Clear();
-        foreach (string command in commands)
-            m_session.Execute(command);
-        return m_out.ToString();
-    }
 
-    /// <summary>The text the screen shows for that name (`show`), or null when it is not on screen.</summary>
-    private string Shown(string name)
-    {
-        foreach (string line in Run("show").Split('\n'))
-        {
-            if (line.StartsWith(name + ": "))
-                return line.Substring(name.Length + 2).TrimEnd('\r');
-        }
-        return null;
-    }
 
     private int Seconds(string label)
     {

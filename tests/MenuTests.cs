@@ -4,11 +4,9 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The menu jobs M1-M8, driven through the host's typed commands on the Menu scene as host/ builds it.</summary>
-public class MenuTests : EngineTest
+public class MenuTests : HostTest
 {
     private const string kTitle = "Title: Main Menu";
-    private readonly StringWriter m_out = new StringWriter();
-    private HostSession m_session;
 
     /// <summary>Starts the program (again, keeping the saved preferences).</summary>
     private void Start()
@@ -16,16 +14,11 @@ public class MenuTests : EngineTest
         m_session = new HostSession(m_out);
     }
 
-    /// <summary>Runs the commands, starting the program first if needed; returns what they printed.</summary>
-    private string Run(params string[] commands)
+    /// <summary>Runs the commands; the log lines collected are theirs alone.</summary>
+    private new string Run(params string[] commands)
     {
-        if (m_session == null)
-            Start();
-        m_out.GetStringBuilder().Clear();
         Logs.Clear();
-        foreach (string command in commands)
-            m_session.Execute(command);
-        return m_out.ToString();
+        return base.Run(commands);
     }
 
     [Fact]

@@ -3,10 +3,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>The Mountain run (L10) and its rules, driven through the host's typed commands on MountainScene as host/ builds it.</summary>
-public class MountainTests : EngineTest
+public class MountainTests : HostTest
 {
-    private readonly StringWriter m_out = new StringWriter();
-    private HostSession m_session;
 
     public MountainTests()
     {
@@ -15,23 +13,7 @@ public class MountainTests : EngineTest
         Assert.Equal("MountainScene", Application.loadedLevelName);
     }
 
-    private string Run(params string[] commands)
-    {
-        m_out.GetStringBuilder().Clear();
-        foreach (string command in commands)
-            m_session.Execute(command);
-        return m_out.ToString();
-    }
 
-    private string Shown(string name)
-    {
-        foreach (string line in Run("show").Split('\n'))
-        {
-            if (line.StartsWith(name + ": "))
-                return line.Substring(name.Length + 2).TrimEnd('\r');
-        }
-        return null;
-    }
 
     private static JackMountain Jack { get { return Object.FindObjectOfType<JackMountain>(); } }
     private static Transform Helicopter { get { return Object.FindObjectOfType<MountainHelicopter>().transform; } }

@@ -4,10 +4,8 @@ using Xunit;
 
 /// <summary>The River level (L9) through the River scene as host/ builds it: swimming, the punch, the end vine,
 /// and the breath and hit rules. Each test opens River rank 1 from the menu and closes the power-up menu.</summary>
-public class RiverTests : EngineTest
+public class RiverTests : HostTest
 {
-    private readonly StringWriter m_out = new StringWriter();
-    private readonly HostSession m_session;
 
     public RiverTests()
     {
@@ -16,24 +14,7 @@ public class RiverTests : EngineTest
         Run("wait 0.1", "click Play", "click River 1", "wait 2", "click Go");
     }
 
-    private string Run(params string[] commands)
-    {
-        m_out.GetStringBuilder().Clear();
-        foreach (string command in commands)
-            m_session.Execute(command);
-        return m_out.ToString();
-    }
 
-    /// <summary>The text the screen shows for that name (`show`), or null when it is not on screen.</summary>
-    private string Shown(string name)
-    {
-        foreach (string line in Run("show").Split('\n'))
-        {
-            if (line.StartsWith(name + ": "))
-                return line.Substring(name.Length + 2).TrimEnd('\r');
-        }
-        return null;
-    }
 
     private int Breath()
     {
