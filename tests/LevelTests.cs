@@ -266,6 +266,18 @@ public class LevelTests : HostTest
     }
 
     [Fact]
+    public void L13_APaidCoinPackAndRemoveAdsAreAwarded()
+    {
+        Play(LevelArea.River);
+        Run("click Store", "wait 0.5");
+        P31.GoogleIAB.TestCompletePurchase("android_aa_coins0150");
+        P31.GoogleIAB.TestCompletePurchase("android_aa_noad");
+        Run("wait 0.5");
+        Assert.Equal(250, CurrencyManager.GetCoins());
+        Assert.True(NonConsumablePurchaseManager.GetPurchased("aa_removeads"));
+    }
+
+    [Fact]
     public void L13_TheRealMoneyStoreAnswersUnpaidAndTheAdVideoGivesNoCoins()
     {
         Play(LevelArea.River);
