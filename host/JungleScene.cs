@@ -169,23 +169,7 @@ public static class JungleScene
         jack.AddComponent<Rigidbody>().useGravity = false;
         Make.Box(Make.Go("Grabber", jack, 0f, 1f), 1f, 1f, 2f).gameObject.AddComponent<JungleCharacterGrabber>();
         jack.AddComponent<HostJungleHands>();
-        GameObject model = Make.Go("Model", jack);
-        Material skin = new Material(Shader.Find("Diffuse"));
-        model.AddComponent<MeshRenderer>().material = skin;
-        GameObject helmet = Make.Go("Helmet", jack);
-        helmet.AddComponent<MeshRenderer>().material = new Material(skin);
-        GameObject magnetHelmet = Make.Go("HelmetMagnet", jack);
-        magnetHelmet.SetActive(false);
-        GameObject superJack = Make.Go("SuperJack", jack);
-        superJack.AddComponent<ParticleSystem>();
-        Make.Add<SuperJackEffect>(superJack, "Model", model, "Helmet", helmet, "Invert", new Material(skin));
-        Make.Add<JungleCharacter>(jack,
-            "m_animation", model.AddComponent<Animation>(),
-            "m_characterMaterial", model,
-            "m_coinMagnetFieldPrefab", magnetField,
-            "m_helmetNormal", helmet,
-            "m_helmetCoinMagnet", magnetHelmet,
-            "m_superJackEffect", superJack.GetComponent<SuperJackEffect>(),
+        Make.Character<JungleCharacter>(jack, magnetField,
             "m_vineHangOffset", new Vector3(0f, -1f, 0f));
         return jack;
     }

@@ -89,34 +89,16 @@ public static class MountainScene
         capsule.center = new Vector3(0f, 1f, 0f);
         capsule.height = 2f;
         capsule.radius = 0.5f;
-        GameObject model = Make.Go("Model", jack);
-        model.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
-        Animation animation = model.AddComponent<Animation>();
-        foreach (string clip in new[] { "Run", "Jump", "Slide", "Dive", "RunHit", "RunDie", "HangOnChopper" })
-            animation.AddClip(new AnimationClip(), clip);
-        GameObject helmet = Make.Go("HelmetNormal", jack, 0f, 2f);
-        helmet.AddComponent<MeshRenderer>().material = new Material(Shader.Find("Diffuse"));
-        GameObject magnetHelmet = Make.Go("HelmetMagnet", jack, 0f, 2f);
-        magnetHelmet.SetActive(false);
         GameObject superMagnetHelmet = Make.Go("HelmetSuperMagnet", jack, 0f, 2f);
         superMagnetHelmet.SetActive(false);
-        GameObject effect = Make.Go("SuperJackEffect", jack, 0f, 1f);
-        effect.AddComponent<ParticleSystem>();
-        SuperJackEffect superJack = Make.Add<SuperJackEffect>(effect, "Invert", new Material(Shader.Find("Diffuse")), "Model", model, "Helmet", helmet);
 
         GameObject magnetField = Make.Go("CoinMagnetField");
         magnetField.AddComponent<SphereCollider>().radius = 5f;
         magnetField.GetComponent<SphereCollider>().isTrigger = true;
         magnetField.AddComponent<MagneticCoinField>();
 
-        Make.Add<JackMountain>(jack,
-            "m_animation", animation,
-            "m_characterMaterial", model,
-            "m_coinMagnetFieldPrefab", magnetField,
-            "m_helmetNormal", helmet,
-            "m_helmetCoinMagnet", magnetHelmet,
+        Make.Character<JackMountain>(jack, magnetField,
             "m_helmetSuperCoinMagnet", superMagnetHelmet,
-            "m_superJackEffect", superJack,
             "m_invincibilityAudio", Make.Go("InvincibilityAudio", jack).AddComponent<AudioSource>(),
             "m_magnetAudio", Make.Go("MagnetAudio", jack).AddComponent<AudioSource>(),
             "m_runFastEffectPrefab", Make.Go("RunFastEffect"),
@@ -124,6 +106,9 @@ public static class MountainScene
             "m_jump1Audio", Make.Go("Jump1Audio", jack).AddComponent<AudioSource>(),
             "m_jump2Audio", Make.Go("Jump2Audio", jack).AddComponent<AudioSource>(),
             "m_finishLevelAudio", new AudioClip());
+        Animation animation = jack.GetComponentInChildren<Animation>();
+        foreach (string clip in new[] { "Run", "Jump", "Slide", "Dive", "RunHit", "RunDie", "HangOnChopper" })
+            animation.AddClip(new AnimationClip(), clip);
         return jack;
     }
 

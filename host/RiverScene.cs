@@ -87,25 +87,11 @@ public static class RiverScene
     {
         GameObject jack = Make.Go(key);
         Make.Box(jack, 1f, 2f, 1f);
-        GameObject model = Make.Go("Model", jack);
-        Material skin = new Material(Shader.Find("Diffuse"));
-        model.AddComponent<MeshRenderer>().material = skin;
-        GameObject helmet = Make.Go("Helmet", jack);
-        GameObject magnetHelmet = Make.Go("HelmetMagnet", jack);
         GameObject deepSea = Make.Go("HelmetDeepSea", jack);
         GameObject neckPiece = Make.Go("HelmetNeckPiece", jack);
-        foreach (GameObject off in new[] { magnetHelmet, deepSea, neckPiece })
-            off.SetActive(false);
-        GameObject superJack = Make.Go("SuperJack", jack);
-        superJack.AddComponent<ParticleSystem>();
-        Make.Add<SuperJackEffect>(superJack, "Model", model, "Helmet", helmet, "Invert", new Material(skin));
-        Make.Add<RiverCharacter>(jack,
-            "m_animation", model.AddComponent<Animation>(),
-            "m_characterMaterial", model,
-            "m_coinMagnetFieldPrefab", magnetField,
-            "m_helmetNormal", helmet,
-            "m_helmetCoinMagnet", magnetHelmet,
-            "m_superJackEffect", superJack.GetComponent<SuperJackEffect>(),
+        deepSea.SetActive(false);
+        neckPiece.SetActive(false);
+        Make.Character<RiverCharacter>(jack, magnetField,
             "m_breathCriticalAudio", Make.Go("BreathCritical", jack).AddComponent<AudioSource>(),
             "m_attackPrefab", attack,
             "m_swimFastEffectPrefab", swimFast,
