@@ -765,6 +765,8 @@ public class RiverCharacter : BasePlayerCharacter
     {
         m_isAlive = true;
         m_isSwimmingForward = true;
+        m_swimSpeed = kNormalSwimSpeed;
+        m_state = State.Normal;
 
         if (m_animation != null)
         {

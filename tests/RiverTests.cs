@@ -71,4 +71,19 @@ public class RiverTests : HostTest
         Run("wait 0.6");
         Assert.InRange(JackX - x, 1f, 1.4f);
     }
+
+    [Fact]
+    public void AContinueAfterADeathInAPunchSwimsOnAndPunchesAgain()
+    {
+        Run("wait 1");
+        for (int i = 0; i < 5; i++)
+            Run("touch Enemy", "wait 1.6");
+        Run("wait 1.3", "touch Checkpoint", "tap", "touch Enemy", "wait 3", "click Respawn", "wait 1");
+        float x = JackX;
+        Run("wait 2");
+        Assert.True(JackX - x > 5f);
+        int breath = Breath();
+        Run("tap", "wait 1");
+        Assert.True(breath - Breath() >= 6);
+    }
 }
