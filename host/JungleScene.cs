@@ -216,6 +216,12 @@ public static class JungleScene
 /// are met by his grabber, so those contacts go on to it.</summary>
 public class HostJungleHands : MonoBehaviour
 {
+    /// <summary>What meets that trigger: the grabber's collider for a vine or the rope ladder, else Jack's own.</summary>
+    public Collider Meeting(Collider other)
+    {
+        return other.tag == "Vine" || other.tag == "RopeLadder" ? transform.Find("Grabber").collider : collider;
+    }
+
     private void OnTriggerEnter(Collider other)
     {
         if (other.tag == "Vine" || other.tag == "RopeLadder")

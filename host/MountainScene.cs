@@ -200,6 +200,11 @@ public class HostMountainScreen : MonoBehaviour
 
     private void Start()
     {
+        // The scene file's names: the level's checkpoint triggers, left to right, "Checkpoint", "Checkpoint2"...
+        Checkpoint[] checkpoints = FindObjectsOfType<Checkpoint>();
+        Array.Sort(checkpoints, (a, b) => a.transform.position.x.CompareTo(b.transform.position.x));
+        for (int i = 1; i < checkpoints.Length; i++)
+            checkpoints[i].transform.Find("Checkpoint").name = "Checkpoint" + (i + 1);
         GameObject hudRoot = (GameObject)Make.Get(FindObjectOfType(typeof(GameHUD)), "m_HUDRoot");
         m_jackLabel = Make.Label("Jack", hudRoot);
         m_helicopterLabel = Make.Label("Helicopter", hudRoot);

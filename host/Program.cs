@@ -63,11 +63,11 @@ public class HostSession
         return Vector2.zero;
     }
 
-    /// <summary>NGUI's part: press, release and click on the first active object of that name whose collider is on.</summary>
+    /// <summary>NGUI's part: press, release and click on the first active object on screen of that name whose collider is on.</summary>
     private void Click(string name)
     {
         GameObject target = Find(name);
-        if (target == null)
+        if (target == null || !OnScreen(target.transform))
         {
             m_out.WriteLine("Nothing to click: " + name);
             return;
@@ -179,7 +179,7 @@ public class HostSession
             target.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
     }
 
-    /// <summary>The physics' part: the player character's collider enters the trigger of that name.</summary>
+    /// <summary>The physics' part: the player character's collider, when on, enters the trigger of that name.</summary>
     private void Touch(string name)
     {
         BasePlayerCharacter player = (BasePlayerCharacter)UnityEngine.Object.FindObjectOfType(typeof(BasePlayerCharacter));
@@ -195,7 +195,9 @@ public class HostSession
                     triggerCollider = collider;
         }
         GameObject trigger = triggerCollider != null ? triggerCollider.gameObject : null;
-        if (triggerCollider == null || playerCollider == null)
+        HostJungleHands hands = player != null ? player.GetComponent<HostJungleHands>() : null;
+        Collider meeting = hands != null && trigger != null ? hands.Meeting(triggerCollider) : playerCollider;
+        if (triggerCollider == null || meeting == null || !meeting.enabled)
         {
             m_out.WriteLine("Nothing to touch: " + name);
             return;

@@ -70,6 +70,7 @@ public class GiftingMenu : MonoBehaviour {
         GameObject newGift = (GameObject)Instantiate(giftPrefab);
         newGift.transform.parent = giftGrid.transform;
         newGift.transform.localPosition = Vector3.zero;
+        newGift.transform.localScale = Vector3.one;
         newGift.GetComponent <GiftPane>().GetGift(SocialNetworkingManager.giftsRecieved[i]);
       }
       // Asks the grid to lay out the new children, which were all placed at the origin.

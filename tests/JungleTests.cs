@@ -56,6 +56,8 @@ public class JungleTests : HostTest
         Assert.Equal("on Vine6 link 3", Shown("Jack"));
         Run("touch End");
         Assert.Equal("on the rope ladder", Shown("Jack"));
+        // On the rope ladder his collider is off: the blades can't reach him.
+        Assert.Contains("Nothing to touch: Blades", Run("wait 1", "touch Blades"));
         Run("wait 7");
         Assert.NotNull(Shown("ResultTime"));
         // A cleared level leaves Jack out of play: enemies no longer hurt him.

@@ -16,7 +16,7 @@ public class LevelTests : HostTest
         m_session = new HostSession(m_out);
         Run("wait 0.1");
         CurrencyManager.SetCoins(coins);
-        Run("click Play", "click " + area + " 1", "wait 2");
+        Run("click Play", "wait 0.5", "click " + area + " 1", "wait 2");
         Assert.Equal(area + "Scene", Application.loadedLevelName);
     }
 
@@ -122,9 +122,9 @@ public class LevelTests : HostTest
         Assert.Null(Shown("PauseTitle"));
         Assert.Equal(1f, Time.timeScale);
 
-        Assert.DoesNotContain("Scene loaded", Run("click Pause", "click Restart", "click Dismiss", "wait 0.5"));
+        Assert.DoesNotContain("Scene loaded", Run("click Pause", "wait 0.5", "click Restart", "click Dismiss", "wait 0.5"));
         Assert.Contains("Scene loaded: RiverScene", Run("click Restart", "click Confirm"));
-        Assert.Contains("Scene loaded: Menu", Run("click Go", "click Pause", "click MainMenu", "click Confirm"));
+        Assert.Contains("Scene loaded: Menu", Run("click Go", "click Pause", "wait 0.5", "click MainMenu", "click Confirm"));
         Assert.True(Logged("Play Interstitial"));
     }
 
@@ -235,7 +235,7 @@ public class LevelTests : HostTest
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<InvincibilityActivator>());
 
         // The interactive tutorial is given once.
-        Assert.Contains("Nothing to touch: PowerUpTutorial", Run("click Pause", "click Restart", "click Confirm", "touch PowerUpTutorial"));
+        Assert.Contains("Nothing to touch: PowerUpTutorial", Run("click Pause", "wait 0.5", "click Restart", "click Confirm", "touch PowerUpTutorial"));
     }
 
     [Fact]

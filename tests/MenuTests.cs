@@ -93,11 +93,11 @@ public class MenuTests : HostTest
         Assert.Equal(0f, AudioListener.volume);
         Run("click Notifications");
         Assert.True(Logged("Toggle notification True"));
-        Run("click Logout", "click Facebook");
-        Assert.True(Logged("Log out of facebook") && Logged("login refused"));
         RealMoneyPurchaseManager.SpawnIfNotSpawned();
         Run("click Restore");
         Assert.True(Logged("RESTORING PURCHASES."));
+        Run("click Logout", "click Done", "wait 0.5", "click Facebook");
+        Assert.True(Logged("Log out of facebook") && Logged("login refused"));
     }
 
     [Fact]

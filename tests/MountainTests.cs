@@ -9,7 +9,7 @@ public class MountainTests : HostTest
     public MountainTests()
     {
         m_session = new HostSession(m_out);
-        Run("wait 0.1", "click Play", "click Mountain 1", "wait 2", "click Go");
+        Run("wait 0.1", "click Play", "wait 0.5", "click Mountain 1", "wait 2", "click Go");
         Assert.Equal("MountainScene", Application.loadedLevelName);
     }
 

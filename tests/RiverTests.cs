@@ -11,7 +11,7 @@ public class RiverTests : HostTest
     {
         LevelCompletionManager.SetLevelComplete(new LevelData(LevelArea.Mountain, 1));
         m_session = new HostSession(m_out);
-        Run("wait 0.1", "click Play", "click River 1", "wait 2", "click Go");
+        Run("wait 0.1", "click Play", "wait 0.5", "click River 1", "wait 2", "click Go");
     }
 
 
