@@ -30,6 +30,10 @@ public static class MountainScene
         // finish (a rock at x 80 to jump, the gap at 92-94, the end at 105); rank 2 runs the middle twice.
         GameObject start = Chunk("Start", -2f, 4f);
         Thing<MountainDeadly>("DeadlyZone", start, 12f, 1f);
+        // A coin placed by its spawner, which loads "Coin" and leaves the coin in the chunk; a vulture that swoops on the runner.
+        EngineHost.RegisterResource("Coin", Coin("Coin", null, 0f));
+        Make.Go("CoinSpawner", start, 6f, kGroundTop + 1f).AddComponent<CoinSpawner>();
+        Vulture(start, 16f);
         GameObject middle = Chunk("Middle", 0f, 8f);
         Make.Box(Make.Go("DroneTrigger", middle, -14f, 3f), 1f, 8f, 10f).gameObject.AddComponent<DroneTrigger>();
         Thing<MountainSpring>("Spring", middle, -8f, 0.25f);
@@ -135,11 +139,7 @@ public static class MountainScene
             "m_rightMost", Make.Go("RightMost", chunk, 20f, kGroundTop).transform);
         Solid(Make.Go("Ground", chunk, 0f, kGroundTop - 1.5f), 40f, 3f);
 
-        GameObject coin = Make.Go(name == "Start" ? "Coin" : name + "Coin", chunk, coinX, kGroundTop + 1f);
-        coin.tag = "Coin";
-        coin.AddComponent<SphereCollider>().isTrigger = true;
-        Material single = new Material(Shader.Find("Diffuse"));
-        Make.Add<Coin>(coin, "coinSingle", single, "coinDouble", new Material(Shader.Find("Diffuse")), "coinMeshRenderer", Renderer(coin, single));
+        Coin(name == "Start" ? "Coin" : name + "Coin", chunk, coinX);
 
         // The enemy hurts on contact; its head is the weak spot a stomp hits (a bounce and a coin).
         GameObject enemy = Make.Go(name == "Start" ? "Enemy" : name + "Enemy", chunk, enemyX, kGroundTop + 0.75f);
@@ -149,6 +149,32 @@ public static class MountainScene
         Make.Box(head, 1f, 0.5f, 10f);
         Make.Add<Enemy>(enemy, "m_weakSpotTrigger", head.AddComponent<EventTrigger>());
         return chunk;
+    }
+
+    private static GameObject Coin(string name, GameObject chunk, float x)
+    {
+        GameObject coin = Make.Go(name, chunk, x, kGroundTop + 1f);
+        coin.tag = "Coin";
+        coin.AddComponent<SphereCollider>().isTrigger = true;
+        Material single = new Material(Shader.Find("Diffuse"));
+        Make.Add<Coin>(coin, "coinSingle", single, "coinDouble", new Material(Shader.Find("Diffuse")), "coinMeshRenderer", Renderer(coin, single));
+        return coin;
+    }
+
+    /// <summary>A vulture perched above the ground: the runner entering "VultureZone" sets it swooping so that it passes
+    /// him as he gets there; the Freeze Bomb stops its animation.</summary>
+    private static void Vulture(GameObject chunk, float x)
+    {
+        GameObject vulture = Make.Go("Vulture", chunk, x, kGroundTop + 3f);
+        Animation animation = vulture.AddComponent<Animation>();
+        foreach (string clip in new[] { "Idle", "Swoop", "Swoop_Idle" })
+            animation.AddClip(new AnimationClip(), clip);
+        animation.clip = animation.GetClip("Idle");
+        vulture.AddComponent<AudioSource>();
+        GameObject zone = Make.Go("VultureZone", vulture, -8f, 1f);
+        Make.Box(zone, 1f, 8f, 10f);
+        Make.Add<VultureSwoop>(vulture, "m_playerTrigger", zone.AddComponent<EventTrigger>());
+        Make.Add<FreezeAnimation>(vulture, "characterAnimation", animation);
     }
 
     private static MeshRenderer Renderer(GameObject go, Material material)

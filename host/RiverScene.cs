@@ -30,7 +30,7 @@ public static class RiverScene
         Make.Box(checkpointTrigger, 1f, 14f, 4f);
         Make.Add<Checkpoint>(s_checkpoint, "m_respawnPoint", respawn.transform, "m_eventTrigger", checkpointTrigger.AddComponent<EventTrigger>());
 
-        // Three chunks 30 wide: the start (the first punch, ink, air, a mine, coral), the middle (checkpoint, gator), the end (skill shot, vine).
+        // Three chunks 30 wide: the start (the first punch, ink, air, a mine, coral, the bobbing enemy), the middle (checkpoint, eels, poison bubbles, a falling mine, gator), the end (skill shot, vine).
         GameObject explosion = Make.Go("MineExplosion");
         BaseLevelChunk start = Chunk("RiverChunkStart", 7f);
         Coin("Coin", start, -5f);
@@ -44,10 +44,27 @@ public static class RiverScene
         GameObject fish = Spawnable<MoveHorizontally>("Enemy", start, 21f);
         Make.Add<EnemyInfo>(fish, "onlyAttackOnce", false);
         fish.AddComponent<RiverEnemyAttackable>();
+        // An enemy bobbing between 6 and 4 across Jack's line, punchable; the Freeze Bomb stops it and shows the ice on it.
+        EngineHost.RegisterResource("FreezeEffect", Make.Go("FreezeEffect"));
+        GameObject bobber = Spawnable<OscillateVertically>("OscillatingEnemy", start, 8f);
+        Make.Set(bobber.GetComponent<OscillateVertically>(), "m_maxY", kSpawnPoint.y + 1f);
+        Make.Set(bobber.GetComponent<OscillateVertically>(), "m_minY", kSpawnPoint.y - 1f);
+        bobber.AddComponent<EnemyInfo>();
+        bobber.AddComponent<RiverEnemyAttackable>();
+        bobber.AddComponent<FreezeEffect>();
 
         BaseLevelChunk middle = Chunk("RiverChunkMiddle", 0f);
         Coin("Coin2", middle, 3f);
         Gator(middle, 7f);
+        Eels(middle, -11f);
+        // A vent on the bed lets a poison bubble rise every 1.5 s; a frozen bubble stops and can't be touched.
+        GameObject bubble = Make.Go("PoisonBubble");
+        Make.Box(bubble);
+        bubble.AddComponent<EnemyInfo>();
+        bubble.AddComponent<PoisonBubble>();
+        bubble.AddComponent<DisableColliderOnFreeze>();
+        Make.Add<GameObjectEmitter>(Make.Go("BubbleVent", middle.gameObject, -7f, kSpawnPoint.y - 8f), "m_objectToSpawn", bubble);
+        FallingMine(middle, -3f, explosion);
 
         BaseLevelChunk end = Chunk("RiverChunkEnd", 0f);
         Coin("Coin3", end, -10f);
@@ -82,21 +99,25 @@ public static class RiverScene
             "m_originalSpawnPoint", kSpawnPoint);
     }
 
-    /// <summary>The swimming Jack: his collider, model, helmets, power-up effects, punch and dash effect.</summary>
+    /// <summary>The swimming Jack: his collider, model, helmets, power-up effects, punch, dash and shock effects.</summary>
     private static GameObject Jack(string key, Attack attack, GameObject swimFast, GameObject magnetField)
     {
         GameObject jack = Make.Go(key);
         Make.Box(jack, 1f, 2f, 1f);
         GameObject deepSea = Make.Go("HelmetDeepSea", jack);
         GameObject neckPiece = Make.Go("HelmetNeckPiece", jack);
+        GameObject shock = Make.Go("ElectricalEffects", jack);
         deepSea.SetActive(false);
         neckPiece.SetActive(false);
+        shock.SetActive(false);
         Make.Character<RiverCharacter>(jack, magnetField,
             "m_breathCriticalAudio", Make.Go("BreathCritical", jack).AddComponent<AudioSource>(),
             "m_attackPrefab", attack,
             "m_swimFastEffectPrefab", swimFast,
             "m_HelmetDeepSea", deepSea,
-            "m_HelmetNeckPiece", neckPiece);
+            "m_HelmetNeckPiece", neckPiece,
+            "m_electricalDamageEffects", shock,
+            "m_electrifiedAudioClip", new AudioClip());
         return jack;
     }
 
@@ -152,6 +173,29 @@ public static class RiverScene
         gator.AddComponent<EnemyInfo>();
         gator.AddComponent<RiverEnemyAttackable>();
         Make.Add<RiverGator>(gator, "m_eventTrigger", sense.AddComponent<EventTrigger>(), "m_animation", gator.AddComponent<Animation>());
+    }
+
+    /// <summary>Two eels, on the bed and at the surface, with the arc between them across Jack's line: on 2 s, off 1 s; it shocks him while on.</summary>
+    private static void Eels(BaseLevelChunk chunk, float x)
+    {
+        GameObject eels = Make.Go("Eels", chunk.gameObject, x, kSpawnPoint.y);
+        GameObject arc = Make.Go("Arc", eels, 0f, -2f);
+        Make.Box(arc, 1f, 6f, 2f);
+        Make.Add<ElectricEnemy>(arc, "m_enemyInfo", arc.AddComponent<EnemyInfo>());
+        Make.Add<ElectricEels>(eels, "m_eel1", Make.Go("Eel1", eels, 0f, -5f).transform, "m_eel2", Make.Go("Eel2", eels, 0f, 1f).transform,
+            "m_electricity", arc);
+    }
+
+    /// <summary>A mine above the water: Jack in "FallingMineWarning" sets it spinning, in "FallingMineAttack" it drops on him;
+    /// touched, it costs HP and explodes. The Freeze Bomb pauses its drop.</summary>
+    private static void FallingMine(BaseLevelChunk chunk, float x, GameObject explosion)
+    {
+        GameObject mine = Thing("FallingMine", chunk, x, 3.5f, 1f);
+        mine.AddComponent<EnemyInfo>();
+        mine.AddComponent<iTweenFreeze>();
+        Make.Add<FallingObstacle>(mine, "m_playerWarningTrigger", Thing("FallingMineWarning", chunk, x - 4f, 0f, 14f).AddComponent<EventTrigger>(),
+            "m_playerAttackTrigger", Thing("FallingMineAttack", chunk, x - 1f, 0f, 14f).AddComponent<EventTrigger>(),
+            "m_mineModel", Make.Go("MineModel", mine), "m_explosionFXPrefab", explosion);
     }
 
     /// <summary>A mine that costs HP on contact and blows up; "MineSense" is its player detection trigger.</summary>

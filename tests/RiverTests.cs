@@ -86,4 +86,13 @@ public class RiverTests : HostTest
         Run("tap", "wait 1");
         Assert.True(breath - Breath() >= 6);
     }
+
+    [Fact]
+    public void TheEelsArcCostsHealthWhileOnAndCantBeTouchedWhileOff()
+    {
+        Assert.Contains("Nothing to touch: Eels", Run("touch Eels"));
+        Run("wait 1.5", "touch Eels");
+        Assert.Equal(5, BaseGameManager.Instance.CharacterHP);
+        Assert.Contains("Nothing to touch: Eels", Run("wait 2", "touch Eels"));
+    }
 }
