@@ -224,8 +224,9 @@ public class HostJungleHands : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.tag == "Vine" || other.tag == "RopeLadder")
-            transform.Find("Grabber").SendMessage("OnTriggerEnter", other);
+        Collider meeting = Meeting(other);
+        if (meeting != collider)
+            meeting.SendMessage("OnTriggerEnter", other);
     }
 }
 
