@@ -30,6 +30,7 @@ public static class AdManager
 		MoPubAndroidManager.onAdLoadedEvent += adViewDidLoadAdEvent;
 		MoPubAndroidManager.onInterstitialFailedEvent += adViewDidFailToLoadAdEvent;
 		MoPubAndroidManager.onInterstitialLoadedEvent += interstitialDidLoadAdEvent;
+		MoPubAndroidManager.onInterstitialDismissedEvent += interstitialDidDismissEvent;
 		NativeAdsAndroidManager.onInterstitialFailedEvent += nativeAdFailedEvent;
 	}
 	private static void OnDestroy()
@@ -41,6 +42,7 @@ public static class AdManager
 		MoPubAndroidManager.onAdLoadedEvent -= adViewDidLoadAdEvent;
 		MoPubAndroidManager.onInterstitialFailedEvent -= adViewDidFailToLoadAdEvent;
 		MoPubAndroidManager.onInterstitialLoadedEvent -= interstitialDidLoadAdEvent;
+		MoPubAndroidManager.onInterstitialDismissedEvent -= interstitialDidDismissEvent;
 		NativeAdsAndroidManager.onInterstitialFailedEvent -= nativeAdFailedEvent;
 	}
 

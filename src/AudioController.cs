@@ -27,8 +27,10 @@ public class AudioController : MonoBehaviour
     {
         if (m_instance != null)
         {
-            // A second instance is not assigned but is still kept across scenes.
+            // A second instance is not assigned and is destroyed, so none piles up across scenes.
             Debug.LogError("Multiple AudioControllers detected. Possible memory leak.");
+            Destroy(gameObject);
+            return;
         }
         else
         {

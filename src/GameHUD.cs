@@ -746,7 +746,7 @@ public class GameHUD : MonoBehaviour
 
 		// Change the percentage of the bar based on the health change
 		// Updated to count HEALTH now, rather than damage
-		float percentage = newValue / 6f;
+		float percentage = newValue / (float)m_maxHP;
 		m_healthPercentageBar.GoToPercentage(percentage);
 	}
 

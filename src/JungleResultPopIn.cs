@@ -25,11 +25,11 @@ public class JungleResultPopIn : MonoBehaviour
     {
         iTween.ScaleTo(gameObject, iTween.Hash("scale", originalSize, "time", 0.5f, "easetype", iTween.EaseType.easeOutBack));
         yield return new WaitForSeconds(0.5f);
-        // The two nested loops replay the seconds for every minute, so 125 s shows 00:00..00:05,
-        // 01:00..01:05, 02:00..02:05.
+        // Counts up through every second: each full minute runs to 59, the last one to the
+        // leftover seconds, so 125 s shows 00:00..00:59, 01:00..01:59, 02:00..02:05.
         for (int minutes = 0; minutes <= (int)time / 60; minutes++)
         {
-            for (int seconds = 0; seconds <= (int)time % 60; seconds++)
+            for (int seconds = 0; seconds <= (minutes < (int)time / 60 ? 59 : (int)time % 60); seconds++)
             {
                 label.text = string.Format("Time : {0:00}:{1:00}", minutes, seconds);
                 yield return new WaitForSeconds(0.05f);

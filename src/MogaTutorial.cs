@@ -11,7 +11,7 @@ public class MogaTutorial : MonoBehaviour
     /// <summary>
     /// Static, so seen flags last for the app process across scenes but are not saved.
     /// </summary>
-    private static Hashtable m_seenTutorials;
+    private static Hashtable m_seenTutorials = new Hashtable(3);
 
 	private void Start()
 	{

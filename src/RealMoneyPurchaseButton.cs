@@ -89,13 +89,17 @@ public class RealMoneyPurchaseButton : ScrollListItem {
 
     /// <summary>
     /// Call after SetProductData, or the cost text overwrites "PURCHASED". Passing false re-enables
-    /// the buttons but keeps whatever cost text is shown.
+    /// the buttons and shows the product's price again.
     /// </summary>
     public void SetPurchased(bool purchased)
     {
         if (purchased)
         {
             m_costLabel.text = kPurchasedText;
+        }
+        else if (m_productData != null)
+        {
+            m_costLabel.text = string.Format(kCurrencyKey, m_productData.realMoneyCost);
         }
 
         // Disable the button component as well

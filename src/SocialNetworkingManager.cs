@@ -68,6 +68,7 @@ public static class SocialNetworkingManager
 	public static void FacebookLogout()
 	{
 		FacebookAndroid.logout();
+		isFacebookLoggedIn = false;
 	}
 	
 	/// <summary>

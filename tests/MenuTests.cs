@@ -96,6 +96,8 @@ public class MenuTests : HostTest
         RealMoneyPurchaseManager.SpawnIfNotSpawned();
         Run("click Restore");
         Assert.True(Logged("RESTORING PURCHASES."));
+        // As after a session had opened: the logout ends it, so the login is offered again.
+        SocialNetworkingManager.isFacebookLoggedIn = true;
         Run("click Logout", "click Done", "wait 0.5", "click Facebook");
         Assert.True(Logged("Log out of facebook") && Logged("login refused"));
     }

@@ -1,6 +1,7 @@
 // Stand-in for the MoPub ads plug-in for Android (MoPubAndroid, MoPubAndroidManager,
 // MoPubAdPlacement): no ad is ever available; banner and interstitial requests fail through
-// onAdFailedEvent and onInterstitialFailedEvent.
+// onAdFailedEvent and onInterstitialFailedEvent. No interstitial is ever shown, so
+// onInterstitialDismissedEvent is never raised.
 using System;
 using UnityEngine;
 
@@ -39,6 +40,7 @@ public static class MoPubAndroidManager
     public static event Action onAdFailedEvent;
     public static event Action onInterstitialLoadedEvent;
     public static event Action onInterstitialFailedEvent;
+    public static event Action onInterstitialDismissedEvent;
 
     internal static void RaiseAdFailed()
     {
