@@ -8,6 +8,7 @@ public class Ant : BaseJungleEnemy
 	private bool isMovingUp;
 	private bool isFrozen;
 	private Transform initialAttachedLink;
+	private Vector3 initialModelScale;
 
 	[SerializeField]
 	private GameObject model;
@@ -18,10 +19,12 @@ public class Ant : BaseJungleEnemy
 		rootVine = base.transform.root.GetComponent<Vine>();
 		attachedLink = base.transform.parent.GetComponent<VineLink>();
 		initialAttachedLink = base.transform.parent;
-		// Link 0 is treated as link 2 so the patrol starts away from the top end.
+		initialModelScale = model.transform.localScale;
+		// Link 0 is treated as link 2 so the patrol starts away from the top end; the shared
+		// link's own number is left as it is.
 		if(attachedLink.linkNum == 0)
 		{
-			attachedLink.linkNum = 2;
+			attachedLink = rootVine.vineLinks[2].GetComponent<VineLink>();
 		}
 		StartCoroutine(PatrolVine());
 	}
@@ -51,13 +54,17 @@ public class Ant : BaseJungleEnemy
 	}
 	
 	/// <summary>
-	/// Puts back the original parent and kinematic state before the patrol restarts.
+	/// Puts back the original parent, link, direction, facing and kinematic state before the
+	/// patrol restarts.
 	/// </summary>
 	protected override void OnRespawn (Vector3 position)
 	{
 		base.OnRespawn (position);
 		StopAllCoroutines();
 		transform.parent = initialAttachedLink;
+		attachedLink = initialAttachedLink.GetComponent<VineLink>();
+		isMovingUp = false;
+		model.transform.localScale = initialModelScale;
 		rigidbody.isKinematic = true;
 		rigidbody.useGravity = false;
 		transform.localRotation = Quaternion.identity;

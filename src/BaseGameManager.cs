@@ -155,8 +155,10 @@ public abstract class BaseGameManager : MonoBehaviour
         else // LevelData is not set. Default back to level 1
         {
             // m_levelData is null on this path, so GetLevelName receives null and must cope with
-            // it to produce the default level name.
+            // it to produce the default level name. Default data then replaces the null, as below,
+            // so that CompleteLevel works on a valid object.
             levelPerfabResourcesFullKey += GetLevelName(m_levelData);
+            m_levelData = new LevelData();
         }
 
         GameObject levelGO = Resources.Load(levelPerfabResourcesFullKey) as GameObject;

@@ -8,6 +8,7 @@ public abstract class BaseGameObjectSpawner : MonoBehaviour
 {
 
 	System.Action<GameObject> m_onSpawnSuccess = null;	// optional method to call after a successful spawn
+	GameObject m_spawnedGO = null;						// what Awake spawned, handed to a delegate set later
 										            
 	// Static members
 
@@ -74,6 +75,7 @@ public abstract class BaseGameObjectSpawner : MonoBehaviour
 		if(prefabGameObject != null)
 		{
 			GameObject spawnedGO = Instantiate(prefabGameObject, transform.position, transform.rotation) as GameObject;		
+			m_spawnedGO = spawnedGO;
 
 			// Derived classes get the spawned object before it is reparented and before the
 			// success callback runs.
@@ -100,10 +102,14 @@ public abstract class BaseGameObjectSpawner : MonoBehaviour
 
 	/// <summary>
 	/// A call method from the parent level manager class that is called when the level manager creates
-	/// this class
+	/// this class. Awake has spawned by then, so the delegate gets that object at once.
 	/// </summary>
 	public void SetSpawnSuccessDelegate(System.Action<GameObject> del)
 	{
 		m_onSpawnSuccess = del;
+		if(m_spawnedGO != null && del != null)
+		{
+			del(m_spawnedGO);
+		}
 	}
 }

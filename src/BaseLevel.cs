@@ -75,7 +75,7 @@ public abstract class BaseLevel : MonoBehaviour
                 m_leftMostPoint = spawnedChunk.LeftMost.position;
 
                 // We need to register the callback to spawnChunk method only once
-                spawnedChunk.SetEndTriggerHitCallback( PlayerHitEndOfChunk );
+                spawnedChunk.SetEndTriggerHitCallback( () => PlayerHitEndOfChunk(0) );
                 m_spawnedChunks[chunkIndex] = spawnedChunk;
             }
 
@@ -91,7 +91,8 @@ public abstract class BaseLevel : MonoBehaviour
 
                 if(spawnedChunk != null)
                 {
-                    spawnedChunk.SetEndTriggerHitCallback( PlayerHitEndOfChunk );
+                    int endedChunkIndex = chunkIndex;
+                    spawnedChunk.SetEndTriggerHitCallback( () => PlayerHitEndOfChunk(endedChunkIndex) );
 
                     if(levelChunk.hasCheckpoint) // has a checkpoint?
                     {
@@ -134,8 +135,15 @@ public abstract class BaseLevel : MonoBehaviour
     /// Spawn next chunk
     /// Delegate called by each chunk when the player hits the end trigger of the chunk.
     /// </summary>
-    virtual protected void PlayerHitEndOfChunk()
+    virtual protected void PlayerHitEndOfChunk(int chunkIndex)
     {
+        // Only the end of the chunk the player is in counts: the trigger fires on every entry, so
+        // walking back into a chunk's end again advances nothing.
+        if(chunkIndex != m_chunkIndexPlayerIsIn)
+        {
+            return;
+        }
+
         // Get next chunk after the one that calls this function
         // If chunk requested is last one in array, do nothing.
         m_chunkIndexPlayerIsIn++;

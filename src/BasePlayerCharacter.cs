@@ -82,11 +82,11 @@ public abstract class BasePlayerCharacter : MonoBehaviour {
 	#region Delegates
 
 	/// <summary>
-	/// A second start before a stop creates a new field, and only the newest one is destroyed on
-	/// stop.
+	/// A second start before a stop replaces the field, so only one is ever attached.
 	/// </summary>
 	void CoinMagnetStart(float duration)
 	{
+		Destroy(m_coinMagnetField);
 		m_coinMagnetField = Instantiate(m_coinMagnetFieldPrefab, transform.position, Quaternion.identity) as GameObject;
 		m_coinMagnetField.transform.parent = transform;
 

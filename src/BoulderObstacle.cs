@@ -57,15 +57,15 @@ public class BoulderObstacle : WaitForSignalSpawnable
 	}
 	
 	/// <summary>
-	/// Each hit adds one step to all three counters at once, with targets 10, 20 and 30.
+	/// Each hit adds one step to all three counters at once, with targets 10, 25 and 50.
 	/// </summary>
 	private void OnHurtPlayer(BasePlayerCharacter player)
 	{
 		if (AchievementProgressThisLevel.Instance != null)
 		{
 			AchievementProgressThisLevel.Instance.AddAchievementProgress(kLog10Ach, 1, 10);
-			AchievementProgressThisLevel.Instance.AddAchievementProgress(kLog25Ach, 1, 20);
-			AchievementProgressThisLevel.Instance.AddAchievementProgress(kLog50Ach, 1, 30);	
+			AchievementProgressThisLevel.Instance.AddAchievementProgress(kLog25Ach, 1, 25);
+			AchievementProgressThisLevel.Instance.AddAchievementProgress(kLog50Ach, 1, 50);	
 		}
 	}
 	
@@ -97,8 +97,9 @@ public class BoulderObstacle : WaitForSignalSpawnable
 		base.Reset ();
 		
 		// Returns the boulder to its waiting state so a reused instance does not roll before its
-		// trigger.
+		// trigger, not even when a freeze ends.
 		rigidbody.isKinematic = true;
+		isActive = false;
 		
 		if (m_audioSource != null)
 		{

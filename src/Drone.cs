@@ -109,9 +109,8 @@ public class Drone : MonoBehaviour
 		// Tilts between -15 and +15 degrees about x.
 		transform.localEulerAngles = Vector3.right * (-15.0f + Mathf.PingPong(Time.time * 20.0f, 30.0f));
 		
-		// Speed scales with the runner so the drone can catch up; the step uses fixedDeltaTime
-		// although this runs in Update.
-		transform.position = Vector3.MoveTowards(transform.position, dronePosition, droneFollowSpeed * Time.fixedDeltaTime);
+		// Speed scales with the runner so the drone can catch up; the step is this frame's time.
+		transform.position = Vector3.MoveTowards(transform.position, dronePosition, droneFollowSpeed * Time.deltaTime);
 	}
 	
 	private void FreezeObject(float duration)

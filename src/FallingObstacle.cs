@@ -102,7 +102,7 @@ public class FallingObstacle : WaitForSignalSpawnable
 			m_activated = true;
 			// Negative when the player is below, so the move goes downward.
 			float distanceToPlayer = playerGO.transform.position.y - transform.position.y;
-			if(distanceToPlayer < 5.0f)
+			if(distanceToPlayer < 0f && distanceToPlayer > -5.0f)
 			{
 				// Player 4 units below gives -4 * 1.25 = -5, overshooting by a unit.
 				m_tweenArgs["y"] = distanceToPlayer * 1.25f;		//Move a bit lower than the player when they're close

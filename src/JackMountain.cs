@@ -471,6 +471,8 @@ public class JackMountain : BasePlayerCharacter
 		{
 			m_animation.CrossFade(kHurtAnimName, .1f);
 			m_animation.CrossFadeQueued(kRunAnimName, .3f);
+			// A fast run cancelled above never resets its run speed-up.
+			m_animation[kRunAnimName].speed = 1;
 		}
 
 		// A runner stunned on the ground keeps the short late-jump window.
@@ -576,12 +578,16 @@ public class JackMountain : BasePlayerCharacter
 		StopCoroutine(kRunFastCoroutineName);
 		m_runFastEffect.SetActive(false);
 		StopCoroutine(kStunFunctionName);
+		// The stun stopped here never reaches its own end, so its flag is cleared with it.
+		m_isHurtStunned = false;
 		StartCoroutine(kSlowDownCoroutineName);
 
 		if(m_animation != null)
 		{
 			m_animation.CrossFade(kHurtAnimName, .1f);
 			m_animation.CrossFadeQueued(kRunAnimName, .3f);
+			// A fast run cancelled above never resets its run speed-up.
+			m_animation[kRunAnimName].speed = 1;
 		}
 
 		if(m_characterMaterial != null)

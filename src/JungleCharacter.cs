@@ -174,7 +174,7 @@ public class JungleCharacter : BasePlayerCharacter
 		
 		// Climbing needs a vine to hang on, and isClimbing allows only one climb coroutine at a
 		// time.
-		if(!isClimbing && !isInFlight && !isInitialJump)
+		if(m_isAlive && !isClimbing && !isInFlight && !isInitialJump)
 		{
 			if(axisInput < 0)
 			{
@@ -209,7 +209,7 @@ public class JungleCharacter : BasePlayerCharacter
 	 */
 	void OnInputHold(Vector3 inputPos)
 	{		
-		if(!isClimbing && !isInFlight && !isInitialJump)
+		if(m_isAlive && !isClimbing && !isInFlight && !isInitialJump)
 		{
 			// A vertical drag of more than 50 units climbs one step. Resetting the start point
 			// means a long drag climbs again for every further 50 units.
@@ -235,8 +235,8 @@ public class JungleCharacter : BasePlayerCharacter
 	void Jump()
 	{
 		// isWaitingForHeli blocks jumping off the last vine while the character waits for the
-		// rope.
-		if(!isInFlight && !isWaitingForHeli)
+		// rope; a dead character, fallen off with isInFlight cleared, does not jump.
+		if(m_isAlive && !isInFlight && !isWaitingForHeli)
 		{
 			m_animation.CrossFade(kSwingJumpAnimName, 0.2f);
 			// Unparent before turning on physics, or the character would keep following the
@@ -359,9 +359,8 @@ public class JungleCharacter : BasePlayerCharacter
 		{
 			if(m_heliLandSuccessClip != null)
 			{
-				// PlayClipAtPoint plays from a temporary source at the world origin, not at the
-				// character.
-				AudioSource.PlayClipAtPoint(m_heliLandSuccessClip, Vector3.zero);
+				// PlayClipAtPoint plays from a temporary source at the character.
+				AudioSource.PlayClipAtPoint(m_heliLandSuccessClip, transform.position);
 			}
 			
 			m_animation.CrossFade(kHangOnChopper, 0.2f);

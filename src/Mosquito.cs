@@ -82,7 +82,7 @@ public class Mosquito : BaseJungleEnemy
 			yield return null;
 			if (!m_isFrozen)
 			{
-				currentTime = Time.time - startTime;
+				currentTime += Time.deltaTime;
 			}
 		}
 	}

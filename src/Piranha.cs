@@ -81,6 +81,7 @@ public class Piranha : WaitForSignalSpawnable
 	public override void PlayerEnteredZone()
 	{
 		StopAllCoroutines();
+		CancelInvoke("MoveForward");
 		iTween.Stop(base.gameObject);
 		// m_initialDelay staggers fish placed together; SetInitialDelay can change it before
 		// entry.

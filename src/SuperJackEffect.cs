@@ -7,13 +7,18 @@ public class SuperJackEffect : MonoBehaviour {
     public GameObject Model;
     public GameObject Helmet;
     private Material Normal;
+    private Material HelmetNormal;
     private float T;
     private bool isFlashing;
 
     void Start()
     {
-        // Kept so the flash loops can restore the model's own material after each inverted frame.
-        Normal = Model.renderer.material;
+        // Kept so the flash loops can restore the model's and the helmet's own material after
+        // each inverted frame.
+        if (Model != null)
+            Normal = Model.renderer.material;
+        if (Helmet != null)
+            HelmetNormal = Helmet.renderer.material;
     }
 
     public void SuperJack(float duration)
@@ -67,7 +72,7 @@ public class SuperJackEffect : MonoBehaviour {
         {
             Helmet.renderer.material = Invert;
             yield return new WaitForSeconds(0.05f);
-            Helmet.renderer.material = Normal;
+            Helmet.renderer.material = HelmetNormal;
             yield return new WaitForSeconds(T);
         }
     }

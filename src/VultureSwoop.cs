@@ -68,8 +68,9 @@ public class VultureSwoop : MonoBehaviour
 
         // Player x speed estimated from 0.1s of travel, hence the factor of 10.
         Speed = ((EndT - StartT)) * 10;
-        // Seconds until the player reaches the vulture's x, minus one second of lead time.
-        TimeLeft = (gameObject.transform.position.x - EndT) / Speed;
+        // Seconds until the player reaches the vulture's x, minus one second of lead time; a
+        // player standing still gives no speed, and the swoop starts at once.
+        TimeLeft = Speed != 0 ? (gameObject.transform.position.x - EndT) / Speed : 0;
         TimeLeft = TimeLeft - 1;
 
         // Whole Swoop_Idle loops that fit in the wait; the leftover fraction is spent waiting

@@ -97,11 +97,27 @@ public class JungleTests : HostTest
     }
 
     [Fact]
+    public void Rules_TheAntKnockedOffItsVineComesBackToItsLinkOnARespawn()
+    {
+        Play(1);
+        Ant ant = Object.FindObjectOfType<Ant>();
+        Run("wait 3.5", "touch Enemy2");
+        Assert.Null(ant.transform.parent);
+        Run("tap", "touch Vine1", "tap", "touch Water", "tap", "touch Water", "wait 2", "click Respawn", "wait 0.5");
+        // Placed on link 2, it patrols down from there again: on to link 3.
+        Assert.Equal("Link03", ant.transform.parent.name);
+    }
+
+    [Fact]
     public void Rules_ARespawnReturnsJackToTheSavedVineOrElseToTheSpawnPoint()
     {
         Play(1);
         SwingTo("Vine1", "Vine2");
-        Run("tap", "touch Water", "tap", "touch Water", "wait 2", "click Respawn", "wait 0.5");
+        Run("tap", "touch Water", "tap", "touch Water", "tap", "swipe up");
+        // Dead and fallen off, he neither jumps nor climbs.
+        Assert.False(Jack.isInFlight);
+        Assert.StartsWith("at ", Shown("Jack"));
+        Run("wait 2", "click Respawn", "wait 0.5");
         Assert.Equal("on Vine1 link 2", Shown("Jack"));
         Assert.Equal("6/6", Shown("Health"));
         Assert.Equal(75, CurrencyManager.GetCoins());

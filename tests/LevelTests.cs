@@ -109,6 +109,9 @@ public class LevelTests : HostTest
         Assert.NotNull(UnityEngine.Object.FindObjectOfType<InvincibilityActivator>());
         Run("wait 7.5");
         Assert.Null(UnityEngine.Object.FindObjectOfType<InvincibilityActivator>());
+        // The flashing over, the helmet wears its own material again, not the body's.
+        SuperJackEffect effect = UnityEngine.Object.FindObjectOfType<SuperJackEffect>();
+        Assert.NotSame(effect.Model.renderer.material, effect.Helmet.renderer.material);
     }
 
     [Fact]

@@ -82,6 +82,36 @@ public class MountainTests : HostTest
     }
 
     [Fact]
+    public void Rule_AHitWhileStunnedEndsTheStunAndJackRunsOn()
+    {
+        Run("wait 4", "touch Stun", "wait 0.2", "touch Enemy", "wait 2");
+        float x = Jack.transform.position.x;
+        Run("wait 1");
+        Assert.InRange(Jack.transform.position.x - x, 4.5f, 5.5f);
+    }
+
+    [Fact]
+    public void Rule_OnlyTheEndOfTheChunkJackIsInAdvancesTheLevel()
+    {
+        // Knocked back, Jack enters the first chunk's end again and again.
+        for (int entries = 0; entries < 5; entries++)
+            Run("touch Start(Clone)");
+        Assert.Equal(1, Make.Get(Object.FindObjectOfType<BaseLevel>(), "m_chunkIndexPlayerIsIn"));
+        Assert.False(Logged("Exception"));
+    }
+
+    [Fact]
+    public void Rule_AContinueSetsTheRolledBoulderWaitingAgainEvenThroughAFreeze()
+    {
+        Run("click PowerUps", "wait 0.5", "click Buy Freeze Bomb", "click Confirm", "click Go", "wait 3");
+        Run("touch Checkpoint", "touch BoulderZone", "wait 1", "touch Pit", "wait 3", "click Respawn", "wait 1");
+        Vector3 waiting = GameObject.Find("Boulder").transform.position;
+        Run("click Use Freeze Bomb", "wait 6");
+        Assert.True(GameObject.Find("Boulder").rigidbody.isKinematic);
+        Assert.Equal(waiting, GameObject.Find("Boulder").transform.position);
+    }
+
+    [Fact]
     public void Rule_StompingAnEnemyGivesACoinAndABounce()
     {
         Run("wait 3", "touch EnemyHead");
