@@ -76,7 +76,6 @@ public class Mosquito : BaseJungleEnemy
 	private IEnumerator Wait(float waitTime)
 	{
 		float currentTime = 0f;
-		float startTime = Time.time;
 		while (currentTime < waitTime)
 		{
 			yield return null;
