@@ -252,7 +252,7 @@ public abstract class BaseGameManager : MonoBehaviour
     {
         if(m_spawnedBaseLevel != null && m_gameHUD != null)
         {
-            m_gameHUD.InitizializeLevelProgress(m_spawnedBaseLevel.LeftMostPoint, m_spawnedBaseLevel.RightMostPoint, m_spawnedBaseLevel.CheckpointPositions);
+            m_gameHUD.InitializeLevelProgress(m_spawnedBaseLevel.LeftMostPoint, m_spawnedBaseLevel.RightMostPoint, m_spawnedBaseLevel.CheckpointPositions);
         }
     }
     

@@ -751,7 +751,7 @@ public class GameHUD : MonoBehaviour
 	}
 
 	// Used for showing player / helicopter location on bar during gameplay
-	public void InitizializeLevelProgress(Vector3 leftMost, Vector3 rightMost, List<Vector3> checkpointPositions)
+	public void InitializeLevelProgress(Vector3 leftMost, Vector3 rightMost, List<Vector3> checkpointPositions)
 	{
 		if (m_levelProgressBar != null)
 		{

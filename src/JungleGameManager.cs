@@ -159,7 +159,7 @@ public class JungleGameManager : BaseGameManager
                     Instantiate(m_fliesPrefab, new Vector3(fliesSpacing * i + offset, 0f, depth), Quaternion.identity);
                 }
             }
-            m_gameHUD.InitizializeLevelProgress(m_originalSpawnPoint, new Vector3(rightMostX, m_originalSpawnPoint.y, m_originalSpawnPoint.z), m_spawnedJungleLevel.CheckpointPositions);
+            m_gameHUD.InitializeLevelProgress(m_originalSpawnPoint, new Vector3(rightMostX, m_originalSpawnPoint.y, m_originalSpawnPoint.z), m_spawnedJungleLevel.CheckpointPositions);
         }
     }
 
