@@ -82,9 +82,9 @@ public class AchievementAppleManager : AchievementManager
 		{
 			m_achievementDictionary = new Dictionary<string, IAchievement>(achievements.Length);
 			Debug.Log(achievements.Length + " achievements loaded.");
-			foreach (IAchievement s in achievements) {
+			foreach (IAchievement achievement in achievements) {
 				// Add throws on a duplicate id, unlike the Android cache.
-				m_achievementDictionary.Add(s.id, s);
+				m_achievementDictionary.Add(achievement.id, achievement);
 			}
 		}
 		else

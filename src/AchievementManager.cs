@@ -21,8 +21,8 @@ public abstract class AchievementManager : MonoBehaviour
 	{
 		if (sInstance == null)
 		{
-			GameObject obj = new GameObject(typeof(AchievementManager).Name);
-			sInstance = obj.AddComponent<AchievementAndroidManager>();
+			GameObject managerObject = new GameObject(typeof(AchievementManager).Name);
+			sInstance = managerObject.AddComponent<AchievementAndroidManager>();
 		}
 	}
 

@@ -45,8 +45,7 @@ public class AchievementProgressThisLevel : MonoBehaviour
 
 	public void AddAchievementProgress(string key, int increment, int totalIncrements, int minimumIncrement)
 	{
-		AchievementData data;
-		data = new AchievementData();
+		AchievementData data = new AchievementData();
 		data.incrementValue = increment;
 		data.totalIncrements = totalIncrements;
 		data.minimumIncrement = minimumIncrement;

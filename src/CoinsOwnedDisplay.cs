@@ -22,7 +22,7 @@ public class CoinsOwnedDisplay : MonoBehaviour
 	{
 		CurrencyManager.OnCoinChange += CoinsChanged;
 		// D3 pads to at least three digits: 7 shows as 007, 1234 stays 1234.
-		m_coinsLabel.text = CurrencyManager.GetCoins().ToString("D3");
+		m_coinsLabel.text = CurrencyManager.GetCoins().ToString(kCoinsStringFormat);
 		if (m_FXCoinsSprite != null)
 		{
 			m_FXSpriteInitialScale = m_FXCoinsSprite.transform.localScale;
@@ -35,8 +35,8 @@ public class CoinsOwnedDisplay : MonoBehaviour
 		if (m_amountChangeSound != null)
 		{
 			// The source is only added when a clip is set, so without one no sound plays.
-			base.gameObject.AddComponent<AudioSource>();
-			base.audio.clip = m_amountChangeSound;
+			gameObject.AddComponent<AudioSource>();
+			audio.clip = m_amountChangeSound;
 		}
 	}
 
@@ -49,11 +49,11 @@ public class CoinsOwnedDisplay : MonoBehaviour
 	{
 		if (m_coinsLabel != null)
 		{
-			m_coinsLabel.text = numCoins.ToString("D3");
+			m_coinsLabel.text = numCoins.ToString(kCoinsStringFormat);
 		}
-		if (base.audio != null)
+		if (audio != null)
 		{
-			base.audio.Play();
+			audio.Play();
 		}
 		if (m_FXCoinsSprite != null)
 		{

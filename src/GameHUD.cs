@@ -509,10 +509,10 @@ public class GameHUD : MonoBehaviour
 			yield return new WaitForSeconds(3);
 
 			// fade out
-			TweenAlpha ta = UITweener.Begin<TweenAlpha>(m_powerUpsReminderLabel.gameObject, 0.80f);
-			ta.from = 1;
-			ta.to = 0;
-			ta.Play(true);
+			TweenAlpha tweenAlpha = UITweener.Begin<TweenAlpha>(m_powerUpsReminderLabel.gameObject, 0.80f);
+			tweenAlpha.from = 1;
+			tweenAlpha.to = 0;
+			tweenAlpha.Play(true);
 		}
 	}
 	

@@ -18,11 +18,11 @@ public class GiftingMenu : MonoBehaviour {
 	//
 
 	void OnEnable() {
-    SocialNetworkingManager.onGiftsReceived += GiftsRecieved; 
+    SocialNetworkingManager.onGiftsReceived += GiftsReceived; 
   }
 
   void OnDisable() {
-    SocialNetworkingManager.onGiftsReceived -= GiftsRecieved;  
+    SocialNetworkingManager.onGiftsReceived -= GiftsReceived;  
   }
 
 	// Monobehaviour.
@@ -62,16 +62,16 @@ public class GiftingMenu : MonoBehaviour {
     }
   }
   
-  void GiftsRecieved() {
+  void GiftsReceived() {
     // Builds the gift panes only once per menu instance; later gift events are ignored even if the
     // list changed.
     if (!hasReceivedGifts) {
-      for (int i = 0; i < SocialNetworkingManager.giftsRecieved.Count; i++) {
+      for (int i = 0; i < SocialNetworkingManager.giftsReceived.Count; i++) {
         GameObject newGift = (GameObject)Instantiate(giftPrefab);
         newGift.transform.parent = giftGrid.transform;
         newGift.transform.localPosition = Vector3.zero;
         newGift.transform.localScale = Vector3.one;
-        newGift.GetComponent <GiftPane>().GetGift(SocialNetworkingManager.giftsRecieved[i]);
+        newGift.GetComponent <GiftPane>().GetGift(SocialNetworkingManager.giftsReceived[i]);
       }
       // Asks the grid to lay out the new children, which were all placed at the origin.
       giftGrid.GetComponent<UIGrid>().repositionNow = true;

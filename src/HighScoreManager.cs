@@ -28,14 +28,14 @@ public static class HighScoreManager
 	/// Sums the best times of the three rank numbers in a group across all three areas, nine
 	/// levels; group 1 covers ranks 4 to 6.
 	/// </summary>
-	private static float GetCumulativeRankTime(int upperRank)
+	private static float GetCumulativeRankTime(int rankIndex)
 	{
 		float cumulativeTime = 0;
 
 		LevelData levelData = new LevelData();
 		for(int i = 1; i <= 3; i++)
 		{
-			levelData.rankNumber = (upperRank * 3) + i;
+			levelData.rankNumber = (rankIndex * 3) + i;
 			for(int j = 0; j < 3; j++)
 			{
 				levelData.levelArea = (LevelArea)j;
@@ -49,10 +49,10 @@ public static class HighScoreManager
     {
 		string levelPrefsKey = GetHighScoreKey(levelData);
 
-		float timeKey = PlayerPrefs.GetFloat(levelPrefsKey, kDefaultLevelTime);
+		float bestTime = PlayerPrefs.GetFloat(levelPrefsKey, kDefaultLevelTime);
         
 		// Only a lower time is saved and submitted; a time equal to the best is ignored.
-		if (timeKey > newTime)
+		if (bestTime > newTime)
         {
             PlayerPrefs.SetFloat(levelPrefsKey, newTime);
 

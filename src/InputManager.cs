@@ -24,8 +24,8 @@ public class InputManager : MonoBehaviour
 	private Vector3 m_lastInputPosition = new Vector3();
 	private Vector3 m_swipeStart = new Vector3();
 	
-	private bool m_hasSwipped = false;
-	private bool m_isHoldling = false;
+	private bool m_hasSwiped = false;
+	private bool m_isHolding = false;
 	
 	private void Awake()
 	{
@@ -42,7 +42,7 @@ public class InputManager : MonoBehaviour
 	
 	private void Update()
 	{
-		if(m_isHoldling)
+		if(m_isHolding)
 		{
 			if(OnInputHold != null) OnInputHold(GetInputPosition());
 		}
@@ -51,7 +51,7 @@ public class InputManager : MonoBehaviour
 	private void OnClick()
 	{
 		// A press that already swiped is not also reported as a tap.
-		if(!m_hasSwipped)
+		if(!m_hasSwiped)
 		{
 			if(OnTap != null) OnTap(GetInputPosition());
 		}
@@ -64,27 +64,27 @@ public class InputManager : MonoBehaviour
 			m_lastInputPosition = GetInputPosition();
 			m_swipeStart = m_lastInputPosition;
 			
-			m_hasSwipped = false;
-			m_isHoldling = true;
+			m_hasSwiped = false;
+			m_isHolding = true;
 			
 			if(OnInputStart != null) OnInputStart(m_swipeStart);
 		}
 		else
 		{
-			m_isHoldling = false;
+			m_isHolding = false;
 			if(OnInputStop != null) OnInputStop(GetInputPosition());
 		}
 	}
 	
 	private void OnDrag(Vector2 delta)
 	{
-		Vector3 curentPosition = GetInputPosition();
+		Vector3 currentPosition = GetInputPosition();
 		
 		// Fires at most once per press; the flag is reset on the next press.
-		if(!m_hasSwipped && Vector3.SqrMagnitude(curentPosition - m_swipeStart) > kSwipeThreshold)
+		if(!m_hasSwiped && Vector3.SqrMagnitude(currentPosition - m_swipeStart) > kSwipeThreshold)
 		{
-			m_hasSwipped = true;
-			if(OnSwipe != null) OnSwipe(m_swipeStart, curentPosition);
+			m_hasSwiped = true;
+			if(OnSwipe != null) OnSwipe(m_swipeStart, currentPosition);
 		}
 	}
 	
@@ -103,14 +103,14 @@ public class InputManager : MonoBehaviour
 		}
 		else
 		{
-			UICamera.fallThrough = this.gameObject;
+			UICamera.fallThrough = gameObject;
 		}
 	}
 	
 	private IEnumerator InputDelay()
 	{
 		yield return new WaitForSeconds(0.3f);
-		UICamera.fallThrough = this.gameObject;
+		UICamera.fallThrough = gameObject;
 	}
 	
 	private Vector3 GetInputPosition()

@@ -33,15 +33,15 @@ public class LevelChanger : MonoBehaviour {
   public static Action OnSceneLoad;
 
 	/// <summary>
-	/// Creates a host object on first access; Awake sets m_instance during AddComponent, so the
+	/// Creates a GameObject on first access; Awake sets m_instance during AddComponent, so the
 	/// getter returns the new component.
 	/// </summary>
 	public static LevelChanger Instance {
 		get {
 			if (m_instance == null) {
 				Debug.Log("No instance of LevelChanger found. Creating singleton.");
-				GameObject gameObject = new GameObject("LevelChanger");
-				gameObject.AddComponent<LevelChanger>();
+				GameObject changerObject = new GameObject("LevelChanger");
+				changerObject.AddComponent<LevelChanger>();
 			}
 
 			return m_instance;

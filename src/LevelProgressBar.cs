@@ -57,20 +57,20 @@ public class LevelProgressBar : MonoBehaviour {
 
 		Vector3 position = new Vector3( 0.0f, -22.0f, 0.0f ); // just reuse this rather than create a new every iteration
 
-		foreach( Vector3 v in checkpointPositions ) 
+		foreach( Vector3 checkpointPosition in checkpointPositions ) 
 		{
 			// The straight-line distance from the left end, divided by the full span, gives a
 			// fraction that is 0 at leftMost and 1 at rightMost for points on that line.
-			float dist = Vector3.Magnitude( v - leftMost );
+			float dist = Vector3.Magnitude( checkpointPosition - leftMost );
 
-			float newX = dist / length;
+			float fraction = dist / length;
 			
-			position.x = GetPositionOnBar( newX );
+			position.x = GetPositionOnBar( fraction );
 
 			// Markers are added each time this runs and are never removed, so it should run only
 			// once per level.
-			GameObject newObj = NGUITools.AddChild( gameObject, m_checkpointIconPrefab );	// get a new one
-			newObj.transform.localPosition = position;
+			GameObject checkpointIcon = NGUITools.AddChild( gameObject, m_checkpointIconPrefab );	// get a new one
+			checkpointIcon.transform.localPosition = position;
 		}
 	}
         

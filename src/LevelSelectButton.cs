@@ -107,10 +107,10 @@ public class LevelSelectButton : ScrollListItem {
 	private IEnumerator UnlockAnim() {
 	  if(m_unlockEffectsPrefab != null) {
 
-			GameObject obj = NGUITools.AddChild(gameObject, m_unlockEffectsPrefab);
-			UISprite sprite = obj.GetComponentInChildren<UISprite>();
+			GameObject unlockEffect = NGUITools.AddChild(gameObject, m_unlockEffectsPrefab);
+			UISprite sprite = unlockEffect.GetComponentInChildren<UISprite>();
 			if(sprite != null) {
-				obj.transform.localPosition = new Vector3(0, 0, -10);
+				unlockEffect.transform.localPosition = new Vector3(0, 0, -10);
 				// The effect shows for half a second before its sprite switches to the unlocked
 				// glow.
 				yield return new WaitForSeconds(0.5f);
@@ -130,12 +130,12 @@ public class LevelSelectButton : ScrollListItem {
       }
 
 			// Effect grows to 1.5 times its size while fading out over 0.75 seconds.
-			TweenScale tweenScale = UITweener.Begin<TweenScale>(obj, 0.75f);
+			TweenScale tweenScale = UITweener.Begin<TweenScale>(unlockEffect, 0.75f);
 			tweenScale.from = Vector3.one;
 			tweenScale.to = Vector3.one * 1.5f;
 			tweenScale.Play(true);
 
-			TweenAlpha tweenAlpha = UITweener.Begin<TweenAlpha>(obj, 0.75f);
+			TweenAlpha tweenAlpha = UITweener.Begin<TweenAlpha>(unlockEffect, 0.75f);
 			tweenAlpha.from = 1.0f;
 			tweenAlpha.to = 0;
 			tweenAlpha.Play(true);

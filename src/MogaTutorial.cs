@@ -58,8 +58,7 @@ public class MogaTutorial : MonoBehaviour
 
     private bool HasSeenThis()
     {
-        bool yes = true;
         // A missing key counts as not seen.
-        return m_seenTutorials.ContainsKey(m_textureResourceKey) && (bool)m_seenTutorials[m_textureResourceKey] == yes;
+        return m_seenTutorials.ContainsKey(m_textureResourceKey) && (bool)m_seenTutorials[m_textureResourceKey];
     }
 }

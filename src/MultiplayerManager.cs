@@ -106,28 +106,28 @@ public abstract class MultiplayerManager : MonoBehaviour
     /// <summary>
     /// Grabs the level's name from the area and its number.
     /// </summary>
-    protected string GetMessageLevelName(LevelArea area, int num)
+    protected string GetMessageLevelName(LevelArea area, int levelNum)
     {
         // Levels 1, 2 and 3 append " Easy", " Medium" and " Hard". Any other number logs an error
         // and returns the bare area name.
-        string s = area.ToString();
-        switch (num)
+        string levelName = area.ToString();
+        switch (levelNum)
         {
         case 1:
-            s += " Easy";
+            levelName += " Easy";
             break;
         case 2:
-            s += " Medium";
+            levelName += " Medium";
             break;
         case 3:
-            s += " Hard";
+            levelName += " Hard";
             break;
         default:
-            Debug.LogError("Multiplayer level number not recognized: " + num);
+            Debug.LogError("Multiplayer level number not recognized: " + levelNum);
             break;
         }
 
-        return s;
+        return levelName;
     }
 
     protected virtual void Awake()

@@ -26,8 +26,8 @@ public class NotificationManager : MonoBehaviour
     {
         if (sInstance == null)
         {
-            GameObject obj = new GameObject(typeof(NotificationManager).Name);
-            sInstance = obj.AddComponent<NotificationManager>();
+            GameObject managerObject = new GameObject(typeof(NotificationManager).Name);
+            sInstance = managerObject.AddComponent<NotificationManager>();
         }
     }
 

@@ -81,16 +81,16 @@ public class PowerUpInventoryButton : MonoBehaviour
 		Invoke("OffCooldown", 1f);
 	}
 	
-	private void SetEnabled(bool enabled)
+	private void SetEnabled(bool isEnabled)
 	{
 		if(m_uiButtonScript != null)
 		{
-			m_uiButtonScript.isEnabled = enabled;
+			m_uiButtonScript.isEnabled = isEnabled;
 		}
 		else
 		{
 			// Without a UIButton the collider is toggled so NGUI stops sending clicks.
-			collider.enabled = enabled; 
+			collider.enabled = isEnabled; 
 		}	
 	}
 	
@@ -103,7 +103,7 @@ public class PowerUpInventoryButton : MonoBehaviour
 	}
 	
 	// takes in the number of this functions so that it can hook up into the telegram used by the powerupproduct
-	private void NumOwnedChange(int num)
+	private void NumOwnedChange(int numOwned)
 	{
 		Refresh();
 	}

@@ -49,14 +49,14 @@ public class PowerUpStorePanel : MonoBehaviour
                 {
                     // AddChild parents the button under this panel and gives it the panel's layer.
                     GameObject newProduct = NGUITools.AddChild(gameObject, m_productButtonPrefab);
-                    PowerUpStoreProductButton pusp = newProduct.GetComponent<PowerUpStoreProductButton>();
-                    if (pusp != null)
+                    PowerUpStoreProductButton productButton = newProduct.GetComponent<PowerUpStoreProductButton>();
+                    if (productButton != null)
                     {
-                        pusp.SetProductData(product);
-                        pusp.SetUseDelegate(BuyPowerUpPressed);
+                        productButton.SetProductData(product);
+                        productButton.SetUseDelegate(BuyPowerUpPressed);
                     }
 
-                    ScrollListItem scrollItem = pusp.GetComponent<ScrollListItem>();
+                    ScrollListItem scrollItem = productButton.GetComponent<ScrollListItem>();
                     if (scrollItem != null)
                     {
                         m_scrollList.Add(scrollItem);

@@ -84,8 +84,8 @@ public class PowerUpStoreProductButton : ScrollListItem
         }
     }
 
-    public void SetUseDelegate(Action<PowerUpProduct, PowerUpStoreProductButton> onHit)
+    public void SetUseDelegate(Action<PowerUpProduct, PowerUpStoreProductButton> onUse)
     {
-        m_onUse = onHit;
+        m_onUse = onUse;
     }
 }

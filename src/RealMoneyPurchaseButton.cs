@@ -12,7 +12,7 @@ public class RealMoneyPurchaseButton : ScrollListItem {
     /// <summary>
     /// A discount of 20 shows "20%" with "FREE" on the next line.
     /// </summary>
-    private const string kDiscoutnPostFix = "%\nFREE";
+    private const string kDiscountPostFix = "%\nFREE";
 
     private const string kPurchasedText = "PURCHASED";
 
@@ -74,7 +74,7 @@ public class RealMoneyPurchaseButton : ScrollListItem {
 
         if (m_discountLabel != null && product.discount > 0)
         {
-            m_discountLabel.text = product.discount + kDiscoutnPostFix;
+            m_discountLabel.text = product.discount + kDiscountPostFix;
         }
     }
 

@@ -45,7 +45,7 @@ public class RealMoneyPurchaseManager : MonoBehaviour
 		}
 		
 		sInstance = this;
-		DontDestroyOnLoad(this.gameObject);
+		DontDestroyOnLoad(gameObject);
 	}
 
 	protected virtual void OnDestroy () {

@@ -72,9 +72,9 @@ public class ScrollList : MonoBehaviour
             if (m_scrollDirection == ScrollDirection.Horizontal) {
                 // Horizontal max is negative, so this gives 0 at the first item and 1 at the last;
                 // with one item the range is zero and the result is not a number.
-                return (this.transform.localPosition.x - m_minScroll.x) / (m_maxScroll.x - m_minScroll.x);
+                return (transform.localPosition.x - m_minScroll.x) / (m_maxScroll.x - m_minScroll.x);
             } else {
-                return (this.transform.localPosition.y - m_minScroll.y) / Mathf.Abs(m_minScroll.y - m_maxScroll.y);
+                return (transform.localPosition.y - m_minScroll.y) / Mathf.Abs(m_minScroll.y - m_maxScroll.y);
             }
         }
     }
@@ -82,7 +82,7 @@ public class ScrollList : MonoBehaviour
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.magenta;
-        Gizmos.DrawWireCube(this.transform.position, new Vector3(m_spacing.x / 2, m_spacing.y / 2, 0.1f) * this.transform.lossyScale.magnitude);
+        Gizmos.DrawWireCube(transform.position, new Vector3(m_spacing.x / 2, m_spacing.y / 2, 0.1f) * transform.lossyScale.magnitude);
     }
 
     /// <summary>
@@ -90,7 +90,7 @@ public class ScrollList : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        m_boxCollider = this.GetComponent<BoxCollider>();
+        m_boxCollider = GetComponent<BoxCollider>();
         if (m_boxCollider != null) {
             m_boxCollider.size = new Vector3(m_spacing.x, m_spacing.y, 0.1f);
         } else {
@@ -104,7 +104,7 @@ public class ScrollList : MonoBehaviour
     }
 
     private void Start() {
-        m_uiRoot = NGUITools.FindInParents<UIRoot>(this.gameObject);
+        m_uiRoot = NGUITools.FindInParents<UIRoot>(gameObject);
     }
 
     /// <summary>
@@ -118,14 +118,14 @@ public class ScrollList : MonoBehaviour
                 // Places the first item's left edge on the anchor: with the anchor at x = -300 and
                 // spacing 25, the list moves to x = -287.5.
                 float xOffset = Mathf.Abs(m_topLeftAnchor.transform.localPosition.x) - (m_spacing.x / 2);
-                Vector3 pos = this.transform.localPosition;
+                Vector3 pos = transform.localPosition;
                 pos.x = -xOffset;
-                this.transform.localPosition = pos;
+                transform.localPosition = pos;
             } else {
                 float yOffset = Mathf.Abs(m_topLeftAnchor.transform.localPosition.y) - (m_spacing.y / 2);
-                Vector3 pos = this.transform.localPosition;
+                Vector3 pos = transform.localPosition;
                 pos.y = yOffset;
-                this.transform.localPosition = pos;
+                transform.localPosition = pos;
             }
             m_performedInitAdjust = true;
         }
@@ -143,7 +143,7 @@ public class ScrollList : MonoBehaviour
         if (m_numItems <= 1)
             return;
 
-        Vector3 pos = this.transform.localPosition;
+        Vector3 pos = transform.localPosition;
 
         // convert pixel-based delta to a virtual screen-independent one
         if (m_uiRoot != null && Screen.height != 0f) {
@@ -163,7 +163,7 @@ public class ScrollList : MonoBehaviour
 
         // Follows the finger at no more than 1200 units per second of real time, so large frame
         // gaps cannot make the list jump.
-        this.transform.localPosition = Vector3.MoveTowards(this.transform.localPosition, pos, 1200 * (Time.realtimeSinceStartup - m_timeSinceLastDragFrame));
+        transform.localPosition = Vector3.MoveTowards(transform.localPosition, pos, 1200 * (Time.realtimeSinceStartup - m_timeSinceLastDragFrame));
         m_timeSinceLastDragFrame = Time.realtimeSinceStartup;
 
         m_dragDelta += delta;
@@ -334,7 +334,7 @@ public class ScrollList : MonoBehaviour
     /// </summary>
     /// <param name="item">The item being added to the scroll list.</param>
     public void Add(ScrollListItem item) {
-        item.transform.parent = this.transform;
+        item.transform.parent = transform;
         item.SetParentScrollList(this);
 
         //add the item

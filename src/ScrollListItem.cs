@@ -56,7 +56,7 @@ public class ScrollListItem : MonoBehaviour
         }
         
 		//Need to disable again or else an click event will happen on the pane even though we are just trying to scroll the panel.
-		Collider itemCollider = this.GetComponent<Collider>();
+		Collider itemCollider = GetComponent<Collider>();
 		if(itemCollider != null) {
 			// The item collider is off while pressed, so releasing after a scroll does not also
 			// fire a click on the item; it is back on after release.

@@ -118,7 +118,7 @@ public static class SocialNetworkingManager
 
     public delegate void GiftsReceived();
 
-    public static List<Gift> giftsRecieved = new List<Gift>();
+    public static List<Gift> giftsReceived = new List<Gift>();
     public static event GiftsReceived onGiftsReceived;
 	public static bool isFacebookLoggedIn = false;
     public const int kMinutesBetweenGifting = 4 * 60;
@@ -131,7 +131,7 @@ public static class SocialNetworkingManager
     {
         // Cleared before the request, so the list stays empty if the request fails or returns
         // nothing.
-        giftsRecieved.Clear();
+        giftsReceived.Clear();
         Facebook.instance.graphRequest("me/apprequests", HTTPVerb.GET, (error, obj) =>
         {
             Debug.Log("in graph request");
@@ -148,7 +148,7 @@ public static class SocialNetworkingManager
             {
                 var item = items[i] as IDictionary;
                 var from = item["from"] as IDictionary;
-                giftsRecieved.Add(new Gift(item["id"].ToString(), item["message"].ToString(), from["name"].ToString(), from["id"].ToString()));
+                giftsReceived.Add(new Gift(item["id"].ToString(), item["message"].ToString(), from["name"].ToString(), from["id"].ToString()));
                 Debug.Log("before sender ID");
             }
             // Raised only after a successful parse; throws if nobody has subscribed.
@@ -165,8 +165,8 @@ public static class SocialNetworkingManager
 		{
 			// Saved as the ToBinary value in string form, because PlayerPrefs has no 64-bit number
 			// type.
-			long temp = Convert.ToInt64(PlayerPrefs.GetString("GiftTime"));
-			DateTime lastGiftTime = DateTime.FromBinary(temp);
+			long savedGiftTime = Convert.ToInt64(PlayerPrefs.GetString("GiftTime"));
+			DateTime lastGiftTime = DateTime.FromBinary(savedGiftTime);
 			DateTime now = DateTime.Now;
 			TimeSpan elapsedTime = now.Subtract(lastGiftTime);
             // This four hours must match kMinutesBetweenGifting, which is 240 minutes.
