@@ -16,9 +16,9 @@ public class Ant : BaseJungleEnemy
 	protected override void Start()
 	{
 		base.Start();
-		rootVine = base.transform.root.GetComponent<Vine>();
-		attachedLink = base.transform.parent.GetComponent<VineLink>();
-		initialAttachedLink = base.transform.parent;
+		rootVine = transform.root.GetComponent<Vine>();
+		attachedLink = transform.parent.GetComponent<VineLink>();
+		initialAttachedLink = transform.parent;
 		initialModelScale = model.transform.localScale;
 		// Link 0 is treated as link 2 so the patrol starts away from the top end; the shared
 		// link's own number is left as it is.
@@ -98,18 +98,18 @@ public class Ant : BaseJungleEnemy
 		{
 			attachedLink = attachedLink.transform.FindChild("Link0"+(attachedLink.linkNum+1)).GetComponent<VineLink>();
 		}
-		float t = Time.time;
+		float startTime = Time.time;
 		gameObject.transform.parent = attachedLink.transform;
 		
-		while(Time.time < t+1)
+		while(Time.time < startTime+1)
 		{
 			// While frozen, the start time keeps being reset, so the lerp stays at its start until
 			// the freeze ends.
 			if(isFrozen)
 			{
-				t = Time.time;
+				startTime = Time.time;
 			}
-			transform.position = Vector3.Lerp(oldLink.transform.position, attachedLink.transform.position, Time.time - t);
+			transform.position = Vector3.Lerp(oldLink.transform.position, attachedLink.transform.position, Time.time - startTime);
 			yield return null;
 		}
 		StartCoroutine(PatrolVine());

@@ -57,7 +57,7 @@ public abstract class BaseGameManager : MonoBehaviour
     protected GameObject m_spawnedLevelGO;                            // the instantiated level prefab
     private BaseLevel m_spawnedBaseLevel;                               // reference to the spawned level's base level class.
 
-    protected GameObject m_playerCharacterGO;                          // the instantiated level prefab
+    protected GameObject m_playerCharacterGO;                          // the instantiated character prefab
     protected BasePlayerCharacter m_playerCharacter;                    // reference to the base 2d character scrpit
     
     protected bool m_levelEnded;                                        // checks if level has ended (either game over or completed)
@@ -108,7 +108,7 @@ public abstract class BaseGameManager : MonoBehaviour
     }
     
     /// <summary>
-    /// Initializes the game manager when the game AwakeSelf, usually before Start.
+    /// Initializes the game manager when the game awakes, usually before Start.
     /// Context: The level prefab is in the scene at this point.
     /// 
     /// Loads and spawns the level and character prefab on resources. Caches the
@@ -147,33 +147,33 @@ public abstract class BaseGameManager : MonoBehaviour
 
         m_levelData = LevelChanger.Instance.LevelData;
 
-        string levelPerfabResourcesFullKey = "LevelPrefabs/";
+        string levelPrefabResourcesFullKey = "LevelPrefabs/";
         if(m_levelData != null) // LevelData is set for this level
         {
-            levelPerfabResourcesFullKey += m_levelData.GetResourcesPrefabKey();
+            levelPrefabResourcesFullKey += m_levelData.GetResourcesPrefabKey();
         }
         else // LevelData is not set. Default back to level 1
         {
             // m_levelData is null on this path, so GetLevelName receives null and must cope with
             // it to produce the default level name. Default data then replaces the null, as below,
             // so that CompleteLevel works on a valid object.
-            levelPerfabResourcesFullKey += GetLevelName(m_levelData);
+            levelPrefabResourcesFullKey += GetLevelName(m_levelData);
             m_levelData = new LevelData();
         }
 
-        GameObject levelGO = Resources.Load(levelPerfabResourcesFullKey) as GameObject;
+        GameObject levelGO = Resources.Load(levelPrefabResourcesFullKey) as GameObject;
 
         if(levelGO == null) // levelData data seems to be invalid. Warn the developers and go to level 1 default
         {
-            Debug.LogWarning("Requested level from Resources folder, " + levelPerfabResourcesFullKey + " does not exist. Defaulting.");
+            Debug.LogWarning("Requested level from Resources folder, " + levelPrefabResourcesFullKey + " does not exist. Defaulting.");
             // Replaces the invalid level data so that later reads such as levelArea and rankNumber
             // in CompleteLevel work on a valid object.
             m_levelData = new LevelData();
             m_levelData.rankNumber = 0;
 
             string defaultLevelName = GetLevelName(m_levelData);
-            levelPerfabResourcesFullKey = "LevelPrefabs/" + defaultLevelName;
-            levelGO = Resources.Load(levelPerfabResourcesFullKey) as GameObject;
+            levelPrefabResourcesFullKey = "LevelPrefabs/" + defaultLevelName;
+            levelGO = Resources.Load(levelPrefabResourcesFullKey) as GameObject;
             if(levelGO == null) // No default level, too. Bail.
             {
                 Debug.LogWarning("Missing default level as well. Aborting.");
@@ -439,7 +439,7 @@ public abstract class BaseGameManager : MonoBehaviour
         // determine if the next level is unlocked, and if there's a special character update
         if (isFirstTimeCompletion) // completing a level for the first time unlocks the next one
         {
-            LevelUnlockedEventNotification luen = EventNotification.Add<LevelUnlockedEventNotification>();
+            LevelUnlockedEventNotification levelUnlockedNotification = EventNotification.Add<LevelUnlockedEventNotification>();
             LevelData nextLevel = new LevelData();
             // This uses the same last-enum-value test as above, so adding a LevelArea after the
             // bonus area changes which level triggers a rank-up.
@@ -452,8 +452,8 @@ public abstract class BaseGameManager : MonoBehaviour
                 nextLevel.rankNumber = m_levelData.rankNumber + 1;
                 
                 // show rank unlocks in the next level
-                RankUpEventNotification rue = EventNotification.Add<RankUpEventNotification>();
-                rue.m_rankUnlocked = nextLevel.rankNumber;
+                RankUpEventNotification rankUpNotification = EventNotification.Add<RankUpEventNotification>();
+                rankUpNotification.m_rankUnlocked = nextLevel.rankNumber;
 
                 results.upgradeCharacterLooks = CharacterProgressManager.SetCharacterLevelOnRankUp(nextLevel.rankNumber);
             }
@@ -463,7 +463,7 @@ public abstract class BaseGameManager : MonoBehaviour
                 nextLevel.levelArea = (LevelArea)(((int)m_levelData.levelArea) + 1);
                 nextLevel.rankNumber = m_levelData.rankNumber;
             }
-            luen.m_levelUnlocked = nextLevel;
+            levelUnlockedNotification.m_levelUnlocked = nextLevel;
         }
 
         // Send the results to the HUD to initialize the appropriate UI

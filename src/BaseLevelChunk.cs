@@ -128,7 +128,7 @@ public class BaseLevelChunk : MonoBehaviour {
 		// Initialize, Reset or Disable.
 		if (m_waitForSignalSpawnables == null)
 		{
-			m_waitForSignalSpawnables = this.gameObject.GetComponentsInChildren<WaitForSignalSpawnable>();
+			m_waitForSignalSpawnables = gameObject.GetComponentsInChildren<WaitForSignalSpawnable>();
 		}
 
 		if (m_waitForSignalSpawnables != null)
@@ -152,7 +152,7 @@ public class BaseLevelChunk : MonoBehaviour {
 	{
 		if (m_waitForSignalSpawnables == null)
 		{
-			m_waitForSignalSpawnables = this.gameObject.GetComponentsInChildren<WaitForSignalSpawnable>();
+			m_waitForSignalSpawnables = gameObject.GetComponentsInChildren<WaitForSignalSpawnable>();
 		}
 		
 		if (m_waitForSignalSpawnables != null)
@@ -175,7 +175,7 @@ public class BaseLevelChunk : MonoBehaviour {
 	{
 		if (m_waitForSignalSpawnables == null)
 		{
-			m_waitForSignalSpawnables = this.gameObject.GetComponentsInChildren<WaitForSignalSpawnable>();
+			m_waitForSignalSpawnables = gameObject.GetComponentsInChildren<WaitForSignalSpawnable>();
 		}
 		
 		if (m_waitForSignalSpawnables != null)

@@ -14,7 +14,7 @@ public class CameraFollow : MonoBehaviour
 	
 	void Start () 
 	{
-		CamTran = this.gameObject.transform;
+		CamTran = gameObject.transform;
 	}
 	
 	void Update()

@@ -87,7 +87,7 @@ public class Coin : MonoBehaviour
             }
             
             // Make sure no one else picks this coin
-            this.collider.enabled = false;
+            collider.enabled = false;
             
             // deactivate
             iTween.Stop(gameObject);
@@ -99,7 +99,7 @@ public class Coin : MonoBehaviour
 
 			// The shared hash gets this coin as its completion target each time it is used, so
 			// JumpTweenComplete runs on the coin that was picked up.
-			sJumpTweenParamHash[kTweenCompleteTargetKey] = this.gameObject;
+			sJumpTweenParamHash[kTweenCompleteTargetKey] = gameObject;
 			
             iTween.MoveBy(gameObject, sJumpTweenParamHash);
             iTween.RotateBy(gameObject, new Vector3(0.0f,100.0f,0.0f), 0.2f);

@@ -26,7 +26,7 @@ public class DroneRocket : MonoBehaviour
 		if(col.gameObject.tag == "Player")
 		{
 			Instantiate(explosion, transform.position, Quaternion.identity);
-			Destroy(this.gameObject);
+			Destroy(gameObject);
 		}
 	}
 
@@ -68,7 +68,7 @@ public class DroneRocket : MonoBehaviour
 		else
 		{
 			Debug.LogError("No ground beneath drone");
-			Destroy(this.gameObject);
+			Destroy(gameObject);
 		}
 
 		// The 5 second lifetime counts from landing, not from spawn.
@@ -78,7 +78,7 @@ public class DroneRocket : MonoBehaviour
 	IEnumerator SelfDestructTimer()
 	{
 		yield return new WaitForSeconds(5.0f);
-		Destroy(this.gameObject);
+		Destroy(gameObject);
 	}
 	
 	void FixedUpdate()

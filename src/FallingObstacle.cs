@@ -48,14 +48,14 @@ public class FallingObstacle : WaitForSignalSpawnable
 
 		// Static events hold this instance, so OnDestroy must unsubscribe to avoid calls on a
 		// destroyed mine.
-		FreezeBombActivator.OnPowerFreezeObjects += this.OnFreeze;
-		FreezeBombActivator.OnPowerFreezeObjectsStop += this.OnThaw;
+		FreezeBombActivator.OnPowerFreezeObjects += OnFreeze;
+		FreezeBombActivator.OnPowerFreezeObjectsStop += OnThaw;
 	}
 
 	void OnDestroy()
 	{
-		FreezeBombActivator.OnPowerFreezeObjects -= this.OnFreeze;
-		FreezeBombActivator.OnPowerFreezeObjectsStop -= this.OnThaw;
+		FreezeBombActivator.OnPowerFreezeObjects -= OnFreeze;
+		FreezeBombActivator.OnPowerFreezeObjectsStop -= OnThaw;
 	}
 
 	void Update()

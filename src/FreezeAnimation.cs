@@ -28,7 +28,7 @@ public class FreezeAnimation : MonoBehaviour
 		}
 		else
 		{
-			global::UnityEngine.Debug.LogWarning("Animation not assigned to this FreezeAnimation Script. " + base.gameObject.name);
+			Debug.LogWarning("Animation not assigned to this FreezeAnimation Script. " + gameObject.name);
 		}
 	}
 

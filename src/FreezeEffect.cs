@@ -19,7 +19,7 @@ public class FreezeEffect : MonoBehaviour
 	{
 		Gizmos.color = Color.blue;
 		// The gizmo previews where the effect will sit; the 3x4x3 box assumes the prefab's size.
-		Gizmos.DrawWireCube(base.transform.position + m_localPostion, new Vector3(m_localScale.x * 3f, m_localScale.y * 4f, m_localScale.z * 3f));
+		Gizmos.DrawWireCube(transform.position + m_localPostion, new Vector3(m_localScale.x * 3f, m_localScale.y * 4f, m_localScale.z * 3f));
 	}
 
 	private void Awake()
@@ -29,7 +29,7 @@ public class FreezeEffect : MonoBehaviour
 		if (m_freezeEffectPrefab == null)
 		{
 			// Loaded once and shared by all instances.
-			m_freezeEffectPrefab = Resources.Load("FreezeEffect") as GameObject;
+			m_freezeEffectPrefab = Resources.Load(kFreezeEffectString) as GameObject;
 		}
 		// Instantiated in Awake, so m_localScale and m_localPostion must be set in the inspector,
 		// not later.

@@ -64,25 +64,25 @@ public class HippoJungle : MonoBehaviour
 	
 	IEnumerator HippoSink()
 	{
-		float t = Time.time;
+		float startTime = Time.time;
 		float start = hippoY;
 		float target = start - 3;
-		// Lerps across exactly one second, with t going from 0 to 1.
-		while(Time.time <= t+1)
+		// Lerps across exactly one second, with the lerp factor going from 0 to 1.
+		while(Time.time <= startTime+1)
 		{
-			hippoY = Mathf.Lerp(start, target, Time.time-t);
+			hippoY = Mathf.Lerp(start, target, Time.time-startTime);
 			yield return null;
 		}
 	}
 	
 	IEnumerator HippoAscend()
 	{
-		float t = Time.time;
+		float startTime = Time.time;
 		float start = hippoY;
 		float target = start + 3;
-		while(Time.time <= t+1)
+		while(Time.time <= startTime+1)
 		{
-			hippoY = Mathf.Lerp(start, target, Time.time-t);
+			hippoY = Mathf.Lerp(start, target, Time.time-startTime);
 			yield return null;
 		}
 	}

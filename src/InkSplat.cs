@@ -15,7 +15,7 @@ public class InkSplat : MonoBehaviour
 
     void Awake()
     {
-        m_meshRenderers = this.GetComponentsInChildren<MeshRenderer>();
+        m_meshRenderers = GetComponentsInChildren<MeshRenderer>();
         if (m_animation != null)
         {
             m_animation.gameObject.SetActive(false);

@@ -30,8 +30,8 @@ public class InkSplatObstacle : WaitForSignalSpawnable
 		BasePlayerCharacter player = col.gameObject.GetComponent<BasePlayerCharacter>();
 		if( player != null )
 		{
-			RiverGameManager rgm = BaseGameManager.Instance as RiverGameManager;
-			rgm.PlayerHitInk();
+			RiverGameManager riverGameManager = BaseGameManager.Instance as RiverGameManager;
+			riverGameManager.PlayerHitInk();
 			if( m_model != null )
 			{
 				m_model.SetActive( false );

@@ -42,7 +42,7 @@ public class InteractiveTutorialScreen : MonoBehaviour {
 		}
 
 		// Each screen is single use; a new one has to be created for the next prompt.
-		Destroy(this.gameObject);
+		Destroy(gameObject);
 	}
 
 	public void SetCorrectActionDelegate( System.Action correctActionDelegate )

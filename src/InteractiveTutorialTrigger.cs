@@ -117,11 +117,11 @@ public class InteractiveTutorialTrigger : MonoBehaviour {
 			return;
 		}
 
-		GameObject obj = BaseGameManager.Instance.ShowUIPrefab(uiPrefab.gameObject, false, bringInImmediate);
+		GameObject screenObject = BaseGameManager.Instance.ShowUIPrefab(uiPrefab.gameObject, false, bringInImmediate);
 
-		if (obj != null)
+		if (screenObject != null)
 		{
-			InteractiveTutorialScreen screen = obj.GetComponent<InteractiveTutorialScreen>();
+			InteractiveTutorialScreen screen = screenObject.GetComponent<InteractiveTutorialScreen>();
 			
 			if (screen != null)
 			{

@@ -105,7 +105,7 @@ public class JackMountain : BasePlayerCharacter
 	private int m_groundLayerMask;
 	private int m_numGroundObjsTouching;
 	private Vector3 m_runDirection;
-	private Vector3 m_initalInputPos;
+	private Vector3 m_initialInputPos;
 	private float m_runSpeed = kNormalRunSpeed;
 	
 
@@ -221,12 +221,12 @@ public class JackMountain : BasePlayerCharacter
 			//		newRunDirreciton = atan2( hit.y, hit.x) - PI/2
 			Vector3 normal = hitInfo.normal;
 			// The run direction is the surface normal turned 90 degrees clockwise. A flat normal
-			// (0,1) gives angle π/2, angle2 0 and direction (1,0); a downhill normal (0.6,0.8)
+			// (0,1) gives angle π/2, runAngle 0 and direction (1,0); a downhill normal (0.6,0.8)
 			// gives (0.8,-0.6).
 			float angle = Mathf.Atan2(normal.y, normal.x);
-			float angle2 = angle - Mathf.PI / 2;
+			float runAngle = angle - Mathf.PI / 2;
 			
-			var newRunDir = new Vector3(Mathf.Cos(angle2),Mathf.Sin(angle2) ,0);
+			var newRunDir = new Vector3(Mathf.Cos(runAngle),Mathf.Sin(runAngle) ,0);
 			
 			m_runDirection = newRunDir;
 			
@@ -635,10 +635,10 @@ public class JackMountain : BasePlayerCharacter
 		{
 			// CharacterLoseHP returns the remaining HP. At 0 or below the runner dies instead of
 			// playing the hit.
-			int objectHP = BaseGameManager.Instance.CharacterLoseHP(damage);
+			int remainingHP = BaseGameManager.Instance.CharacterLoseHP(damage);
 
 			//if still not dead, hurt
-			if(objectHP > 0)
+			if(remainingHP > 0)
 			{
 				StopCoroutine(kHitCoroutineName);
 				StartCoroutine(kHitCoroutineName);
@@ -728,7 +728,7 @@ public class JackMountain : BasePlayerCharacter
 	{
 		// 6 HP is the full health used by CompleteLevel, so a pitfall always takes all remaining
 		// health.
-		BaseGameManager.Instance.CharacterLoseHP(6);
+		BaseGameManager.Instance.CharacterLoseHP(BaseGameManager.kMaxHealth);
 		Die();
 	}
 

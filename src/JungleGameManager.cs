@@ -178,7 +178,7 @@ public class JungleGameManager : BaseGameManager
     {
         // Health achievements count only when the level ends with HP 6, the value Respawn
         // restores.
-        if (m_characterHP == 6 && AchievementProgressThisLevel.Instance != null)
+        if (m_characterHP == kMaxHealth && AchievementProgressThisLevel.Instance != null)
         {
             AchievementProgressThisLevel.Instance.AddAchievementProgress(kJungleHealth1Ach, 1, 1);
             AchievementProgressThisLevel.Instance.AddAchievementProgress(kJungleHealth10Ach, 1, 10);
@@ -301,7 +301,7 @@ public class JungleGameManager : BaseGameManager
         yield return new WaitForSeconds(0.2f);
         int oldHP = m_characterHP;
         // A respawn always restores full health of 6, even on a checkpoint.
-        m_characterHP = 6;
+        m_characterHP = kMaxHealth;
         if (m_gameHUD != null)
         {
             m_gameHUD.OnRespawn();

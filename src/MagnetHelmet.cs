@@ -12,14 +12,14 @@ public class MagnetHelmet : MonoBehaviour
     {
         // Alpha is (1 - scale.x) * 0.25, so scale 0.5 gives 0.125; at or below 0.1 the tint goes
         // fully transparent.
-        if (this.gameObject.transform.localScale.x > 0.1f)
+        if (gameObject.transform.localScale.x > 0.1f)
         {
-            this.gameObject.renderer.material.SetColor("_TintColor", 
-                                                       new Color(0.5f,0.5f,0.5f,(1f-this.gameObject.transform.localScale.x)*0.25f));
+            gameObject.renderer.material.SetColor("_TintColor", 
+                                                  new Color(0.5f,0.5f,0.5f,(1f-gameObject.transform.localScale.x)*0.25f));
         }
         else
         {
-            this.gameObject.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0f));
+            gameObject.renderer.material.SetColor("_TintColor", new Color(0.5f, 0.5f, 0.5f, 0f));
         }
     }
 

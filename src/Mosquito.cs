@@ -91,12 +91,12 @@ public class Mosquito : BaseJungleEnemy
 		base.OnHurtPlayer(player);
 		// Stops the zig-zag so it cannot pull the mosquito back down after it rises to height 16.
 		StopAllCoroutines();
-		Hashtable hashtable = iTween.Hash("time", 0.1f, "easetype", iTween.EaseType.linear);
-		hashtable[kPositionKey] = new Vector3(transform.position.x, 16f, transform.position.z);
-		iTween.MoveTo(gameObject, hashtable);
-		if (base.audio != null)
+		Hashtable riseHash = iTween.Hash("time", 0.1f, "easetype", iTween.EaseType.linear);
+		riseHash[kPositionKey] = new Vector3(transform.position.x, 16f, transform.position.z);
+		iTween.MoveTo(gameObject, riseHash);
+		if (audio != null)
 		{
-			base.audio.Stop();
+			audio.Stop();
 		}
 		if (AchievementProgressThisLevel.Instance != null)
 		{
@@ -110,13 +110,13 @@ public class Mosquito : BaseJungleEnemy
 	protected override void OnRespawn(Vector3 position)
 	{
 		base.OnRespawn(position);
-		if (base.audio != null)
+		if (audio != null)
 		{
-			base.audio.Play();
+			audio.Play();
 		}
 		// The old tween and coroutines go first, or the new zig-zag would fight the leftover
 		// motion.
-		iTween.Stop(base.gameObject);
+		iTween.Stop(gameObject);
 		StopAllCoroutines();
 		StartCoroutine(ZigZag());
 	}

@@ -56,7 +56,7 @@ public class MountainCameraFollow : MonoBehaviour
 			followPosition += m_offset;
 			
 			//3. updateMove to newly calculated position with following speed
-			iTween.MoveUpdate(this.gameObject, followPosition, m_followSpeed);
+			iTween.MoveUpdate(gameObject, followPosition, m_followSpeed);
 		}
 	}
 

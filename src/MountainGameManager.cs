@@ -112,9 +112,9 @@ public class MountainGameManager : BaseGameManager
 
     override public void CompleteLevel()
     {
-        // 6 is full health, so only a level finished without any damage counts toward these
-        // achievements.
-        if(m_characterHP == 6 && AchievementProgressThisLevel.Instance != null)
+        // kMaxHealth is full health, so only a level finished without any damage counts toward
+        // these achievements.
+        if(m_characterHP == kMaxHealth && AchievementProgressThisLevel.Instance != null)
         {
             AchievementProgressThisLevel.Instance.AddAchievementProgress(kMountainHP1Ach, 1, 1);
             AchievementProgressThisLevel.Instance.AddAchievementProgress(kMountainHP10Ach, 1, 10);

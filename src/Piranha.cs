@@ -61,10 +61,10 @@ public class Piranha : WaitForSignalSpawnable
 			sTweenArgs = new Hashtable(3);
 			sTweenArgs["speed"] = 8f;
 		}
-		RiverEnemyAttackable component = GetComponent<RiverEnemyAttackable>();
-		if (component != null)
+		RiverEnemyAttackable attackable = GetComponent<RiverEnemyAttackable>();
+		if (attackable != null)
 		{
-			component.AddDeathDelegate(OnDeath);
+			attackable.AddDeathDelegate(OnDeath);
 		}
 		m_isAlive = true;
 	}
@@ -72,7 +72,7 @@ public class Piranha : WaitForSignalSpawnable
 	protected override void Start()
 	{
 		base.Start();
-		m_initialXPos = base.transform.position.x;
+		m_initialXPos = transform.position.x;
 	}
 
 	/// <summary>
@@ -81,11 +81,11 @@ public class Piranha : WaitForSignalSpawnable
 	public override void PlayerEnteredZone()
 	{
 		StopAllCoroutines();
-		CancelInvoke("MoveForward");
-		iTween.Stop(base.gameObject);
+		CancelInvoke(kMoveForwardFunctionName);
+		iTween.Stop(gameObject);
 		// m_initialDelay staggers fish placed together; SetInitialDelay can change it before
 		// entry.
-		Invoke("MoveForward", m_initialDelay);
+		Invoke(kMoveForwardFunctionName, m_initialDelay);
 		StartCoroutine(Chomping());
 	}
 
@@ -99,12 +99,12 @@ public class Piranha : WaitForSignalSpawnable
 	{
 		m_isAlive = false;
 		StopAllCoroutines();
-		iTween.Stop(base.gameObject);
+		iTween.Stop(gameObject);
 		if (AchievementProgressThisLevel.Instance != null)
 		{
-			AchievementProgressThisLevel.Instance.AddAchievementProgress("aa_fish_5", 1, 5);
-			AchievementProgressThisLevel.Instance.AddAchievementProgress("aa_fish_25", 1, 25);
-			AchievementProgressThisLevel.Instance.AddAchievementProgress("aa_fish_50", 1, 50);
+			AchievementProgressThisLevel.Instance.AddAchievementProgress(kPunch5Ach, 1, 5);
+			AchievementProgressThisLevel.Instance.AddAchievementProgress(kPunch25Ach, 1, 25);
+			AchievementProgressThisLevel.Instance.AddAchievementProgress(kPunch50Ach, 1, 50);
 		}
 	}
 
@@ -128,7 +128,7 @@ public class Piranha : WaitForSignalSpawnable
 	/// </summary>
 	private void MoveForward()
 	{
-		StartCoroutine(MoveTo(2f, m_initialXPos + -15f, "MoveBack", iTween.EaseType.easeInCirc));
+		StartCoroutine(MoveTo(kDelayBeforeForward, m_initialXPos + kAttackDistance, kMoveBackFunctionName, iTween.EaseType.easeInCirc));
 	}
 
 	/// <summary>
@@ -136,7 +136,7 @@ public class Piranha : WaitForSignalSpawnable
 	/// </summary>
 	private void MoveBack()
 	{
-		StartCoroutine(MoveTo(0.5f, m_initialXPos, "MoveForward", iTween.EaseType.easeOutCirc));
+		StartCoroutine(MoveTo(kDelayBeforeBackward, m_initialXPos, kMoveForwardFunctionName, iTween.EaseType.easeOutCirc));
 	}
 
 	private IEnumerator MoveTo(float delay, float xPos, string callback, iTween.EaseType easing)
@@ -145,11 +145,11 @@ public class Piranha : WaitForSignalSpawnable
 		// A fish killed during the delay must not restart its tween.
 		if (m_isAlive)
 		{
-			iTween.Stop(base.gameObject);
-			sTweenArgs["x"] = xPos;
-			sTweenArgs["oncomplete"] = callback;
-			sTweenArgs["easeType"] = easing;
-			iTween.MoveTo(base.gameObject, sTweenArgs);
+			iTween.Stop(gameObject);
+			sTweenArgs[kMoveAxisKey] = xPos;
+			sTweenArgs[kTweenCallbackKey] = callback;
+			sTweenArgs[kEaseTypeKey] = easing;
+			iTween.MoveTo(gameObject, sTweenArgs);
 		}
 	}
 

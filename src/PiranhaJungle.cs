@@ -38,7 +38,7 @@ public class PiranhaJungle : BaseJungleEnemy
 	protected override void Start()
 	{
 		base.Start();
-		m_initY = base.transform.position.y;
+		m_initY = transform.position.y;
 		StartCoroutine(Chomping());
 		Init();
 	}
@@ -50,9 +50,9 @@ public class PiranhaJungle : BaseJungleEnemy
 	private void Update()
 	{
 		// Exact float equality: the stop only fires on a frame landing exactly on m_initY.
-		if (!isJumping && !stopped && base.transform.position.y == m_initY)
+		if (!isJumping && !stopped && transform.position.y == m_initY)
 		{
-			iTween.Stop(base.gameObject);
+			iTween.Stop(gameObject);
 			stopped = true;
 		}
 	}
@@ -61,9 +61,9 @@ public class PiranhaJungle : BaseJungleEnemy
 	{
 		if (!isJumping)
 		{
-			iTween.Stop(base.gameObject);
+			iTween.Stop(gameObject);
 			// Speed rather than time, so the jump duration follows the 8-unit distance.
-			iTween.MoveTo(base.gameObject, iTween.Hash("y", base.transform.position.y + 8f, "looptype", iTween.LoopType.pingPong, "speed", 8f, "easetype", iTween.EaseType.easeOutCirc));
+			iTween.MoveTo(gameObject, iTween.Hash("y", transform.position.y + 8f, "looptype", iTween.LoopType.pingPong, "speed", 8f, "easetype", iTween.EaseType.easeOutCirc));
 			isJumping = true;
 		}
 	}

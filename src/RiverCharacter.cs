@@ -125,7 +125,7 @@ public class RiverCharacter : BasePlayerCharacter
     }
     private State m_state;
 
-    private bool m_isObstuctedByCoral;
+    private bool m_isObstructedByCoral;
 
     private bool m_hasBreathPower;
 
@@ -213,7 +213,7 @@ public class RiverCharacter : BasePlayerCharacter
 	protected override void Update()
 	{
 	    // Coral only blocks forward drift and downward steering, never upward movement.
-	    if(m_isSwimmingForward && !m_isObstuctedByCoral)
+	    if(m_isSwimmingForward && !m_isObstructedByCoral)
 	    {
 			transform.Translate(Vector3.right * Time.deltaTime * m_swimSpeed);
 	    }
@@ -349,7 +349,7 @@ public class RiverCharacter : BasePlayerCharacter
     private void MoveTo(Vector3 position)
     {
         // if obcstructed by coral, reject moving down
-        if (m_isObstuctedByCoral)
+        if (m_isObstructedByCoral)
         {
             // is it trying go go down?
             if(transform.position.y - position.y  > 0)
@@ -551,11 +551,11 @@ public class RiverCharacter : BasePlayerCharacter
     private IEnumerator HoldBreath()
     {
         // HUD reporting is skipped if the active manager is not the river one.
-        RiverGameManager rgm = (BaseGameManager.Instance as RiverGameManager);
+        RiverGameManager riverGameManager = (BaseGameManager.Instance as RiverGameManager);
         while(true)
         {
-            if (rgm != null)
-                rgm.ReportPlayerBreath(m_breathTime);
+            if (riverGameManager != null)
+                riverGameManager.ReportPlayerBreath(m_breathTime);
             // Breath drains in real seconds each frame and freezes while breath power is active.
             m_breathTime -= m_hasBreathPower ? 0.0f : Time.deltaTime;
 
@@ -685,17 +685,17 @@ public class RiverCharacter : BasePlayerCharacter
         }
 
         // Breath is capped at the manager's maximum, e.g. 35 + 10 gives 40.
-        m_breathTime = Mathf.Min(m_breathTime + (float)airAmount, RiverGameManager.kMaxBreath);
+        m_breathTime = Mathf.Min(m_breathTime + airAmount, RiverGameManager.kMaxBreath);
     }
 
     public void TouchCoralEnter()
     {
-        m_isObstuctedByCoral = true;
+        m_isObstructedByCoral = true;
     }
 
     public void TouchCoralExit()
     {
-        m_isObstuctedByCoral = false;
+        m_isObstructedByCoral = false;
     }
 
     public void EnteredSkillShot()
@@ -778,7 +778,7 @@ public class RiverCharacter : BasePlayerCharacter
 
         m_breathTime = kInitialBreathTime;
         // Restarted by name to match the name used by StopCoroutine elsewhere.
-        StartCoroutine("HoldBreath");
+        StartCoroutine(kHoldBreathCoroutine);
     }
 
 	// Handle electrical surface damage.

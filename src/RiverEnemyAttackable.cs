@@ -17,7 +17,7 @@ public class RiverEnemyAttackable : WaitForSignalSpawnable
 	protected override void Awake()
 	{
 		base.Awake();
-		m_initRotation = base.transform.rotation;
+		m_initRotation = transform.rotation;
 	}
 
 	private void OnDestroy()
@@ -37,9 +37,9 @@ public class RiverEnemyAttackable : WaitForSignalSpawnable
 			m_onDeath();
 		}
 		// Disabled at once so the dying body cannot be hit twice or hurt the player.
-		if (base.collider != null)
+		if (collider != null)
 		{
-			base.collider.enabled = false;
+			collider.enabled = false;
 		}
 		if (BaseGameManager.Instance != null)
 		{
@@ -50,26 +50,26 @@ public class RiverEnemyAttackable : WaitForSignalSpawnable
 
 	private IEnumerator Die()
 	{
-		// Starts above zero so T / (T * T) never divides by zero; the sideways push is 1/T,
-		// falling off as fall speed grows.
-		float T = 0.01f;
+		// Starts above zero so elapsed / (elapsed * elapsed) never divides by zero; the sideways
+		// push is 1/elapsed, falling off as fall speed grows.
+		float elapsed = 0.01f;
 		float startTime = Time.time;
-		while (T < 2f)
+		while (elapsed < kDeathTime)
 		{
 			yield return null;
-			base.gameObject.transform.position += new Vector3(T / (T * T), (0f - T) * 20f, 0f) * Time.deltaTime;
-			base.gameObject.transform.Rotate(0f, 0f, -400f * Time.deltaTime);
-			T = Time.time - startTime;
+			gameObject.transform.position += new Vector3(elapsed / (elapsed * elapsed), -elapsed * 20f, 0f) * Time.deltaTime;
+			gameObject.transform.Rotate(0f, 0f, -400f * Time.deltaTime);
+			elapsed = Time.time - startTime;
 		}
 		// Reset restores rotation and collider; position is left to the base class.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public override void Reset()
 	{
 		base.Reset();
-		base.transform.rotation = m_initRotation;
-		base.collider.enabled = true;
+		transform.rotation = m_initRotation;
+		collider.enabled = true;
 	}
 
 	public override void PlayerExitedZone()

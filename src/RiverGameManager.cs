@@ -55,7 +55,7 @@ public class RiverGameManager : BaseGameManager
     public override void CompleteLevel()
     {
     	// if player never lost any HP
-    	if(m_characterHP == 6)
+    	if(m_characterHP == kMaxHealth)
 	    {
 			if(AchievementProgressThisLevel.Instance != null)
 			{

@@ -6,13 +6,13 @@ using System.Collections;
 /// </summary>
 public class RiverGator : WaitForSignalSpawnable
 {
-    private const string kMoveAxisKey = "position";
+    private const string kPositionKey = "position";
     private const string kSwimAnimName = "gator_swim_2";
 
     /// <summary>
     /// Shared by all gators; the target position is written just before each tween starts.
     /// </summary>
-    private static Hashtable sTweenArgs = iTween.Hash("speed", 13f,
+    private static Hashtable sTweenArgs = iTween.Hash("speed", kAttackSpeed,
         "easetype", iTween.EaseType.easeInBack);
     
     private const float kAttackStartUp = 0f;
@@ -74,7 +74,7 @@ public class RiverGator : WaitForSignalSpawnable
             m_animation.CrossFade(kSwimAnimName);
         }
         // Target is a snapshot, so the lunge does not follow the player afterwards.
-        sTweenArgs[kMoveAxisKey] = playerObj.transform.position;
+        sTweenArgs[kPositionKey] = playerObj.transform.position;
         // A frozen gator skips its lunge but is still marked as having attacked.
         if (m_isFrozen == false)
         {

@@ -15,10 +15,10 @@ public class Spider : BaseJungleEnemy
 	protected override void OnHurtPlayer(BasePlayerCharacter player)
 	{
 		base.OnHurtPlayer(player);
-		iTween.Stop(base.gameObject);
-		// Rises to height 16... 18 over one second, leaving the player's path.
-		Hashtable args = iTween.Hash("time", 1f, "easetype", iTween.EaseType.linear, "position", new Vector3(base.transform.position.x, 18f, base.transform.position.z));
-		iTween.MoveTo(base.gameObject, args);
+		iTween.Stop(gameObject);
+		// Rises to height 18 over one second, leaving the player's path.
+		Hashtable args = iTween.Hash("time", 1f, "easetype", iTween.EaseType.linear, "position", new Vector3(transform.position.x, 18f, transform.position.z));
+		iTween.MoveTo(gameObject, args);
 	}
 
 	protected override void OnRespawn(Vector3 position)
@@ -29,10 +29,10 @@ public class Spider : BaseJungleEnemy
 
 	private void Init()
 	{
-		iTween.Stop(base.gameObject);
-		float num = 5f;
+		iTween.Stop(gameObject);
+		float dropDistance = 5f;
 		// Ping-pongs 5 units below its current position, so it must start from the top of its
 		// drop.
-		iTween.MoveTo(base.gameObject, iTween.Hash("position", new Vector3(base.transform.position.x, base.transform.position.y - num, base.transform.position.z), "looptype", iTween.LoopType.pingPong, "time", 1f, "delay", 1f, "easetype", iTween.EaseType.easeOutBounce));
+		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(transform.position.x, transform.position.y - dropDistance, transform.position.z), "looptype", iTween.LoopType.pingPong, "time", 1f, "delay", 1f, "easetype", iTween.EaseType.easeOutBounce));
 	}
 }

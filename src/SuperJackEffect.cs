@@ -8,7 +8,7 @@ public class SuperJackEffect : MonoBehaviour {
     public GameObject Helmet;
     private Material Normal;
     private Material HelmetNormal;
-    private float T;
+    private float flashGap;
     private bool isFlashing;
 
     void Start()
@@ -26,22 +26,22 @@ public class SuperJackEffect : MonoBehaviour {
         StartCoroutine(DoEffect(duration));
     }
 
-    private IEnumerator DoEffect(float Duration)
+    private IEnumerator DoEffect(float duration)
     {
         isFlashing = true;
         particleSystem.emissionRate = 10;
         particleSystem.Play();
         // Gap between flashes read by both flash loops; 0.05 here, raised to 0.1 near the end.
-        T = 0.05f;
+        flashGap = 0.05f;
         if (Model != null)
             StartCoroutine(FlashModel());
         if (Helmet != null)
             StartCoroutine(FlashHelmet());
 
-        // Fast flashing lasts Duration - 2 seconds, then two slower seconds; a duration under 2
+        // Fast flashing lasts duration - 2 seconds, then two slower seconds; a duration under 2
         // gives no delay before the slow phase.
-        yield return new WaitForSeconds(Duration - 2);
-        T = 0.1f;
+        yield return new WaitForSeconds(duration - 2);
+        flashGap = 0.1f;
         particleSystem.emissionRate = 5;
 
         yield return new WaitForSeconds(2);
@@ -55,14 +55,14 @@ public class SuperJackEffect : MonoBehaviour {
 
     private IEnumerator FlashModel()
     {
-        // Loops end only once isFlashing is cleared, so each cycle is 0.05s inverted plus T
+        // Loops end only once isFlashing is cleared, so each cycle is 0.05s inverted plus flashGap
         // normal.
         while (isFlashing)
         {
             Model.renderer.material = Invert;
             yield return new WaitForSeconds(0.05f);
             Model.renderer.material = Normal;
-            yield return new WaitForSeconds(T);
+            yield return new WaitForSeconds(flashGap);
         }
     }
 
@@ -73,7 +73,7 @@ public class SuperJackEffect : MonoBehaviour {
             Helmet.renderer.material = Invert;
             yield return new WaitForSeconds(0.05f);
             Helmet.renderer.material = HelmetNormal;
-            yield return new WaitForSeconds(T);
+            yield return new WaitForSeconds(flashGap);
         }
     }
 }
