@@ -124,17 +124,17 @@ public class PowerUpStorePanel : MonoBehaviour
                         alphaTween.delay = 0.4f;
                         alphaTween.Play(true);
 
-                        Vector3 prevLocalPosition = new Vector3(0, 30.0f, -10.0f);
+                        Vector3 fxPosition = new Vector3(0, 30.0f, -10.0f);
                         // The label is re-parented under the pressed button so it rises above that
                         // product. It goes from y 30 to y 130, with z -10 keeping it in front.
                         m_buyFX.transform.parent = sender.transform;
-                        m_buyFX.transform.localPosition = prevLocalPosition;
+                        m_buyFX.transform.localPosition = fxPosition;
 
                         TweenPosition tweener = UITweener.Begin<TweenPosition>(m_buyFX, slideTime);
-                        tweener.from = prevLocalPosition;
+                        tweener.from = fxPosition;
                         
-                        prevLocalPosition.y += 100.0f;
-                        tweener.to = prevLocalPosition;
+                        fxPosition.y += 100.0f;
+                        tweener.to = fxPosition;
                         tweener.delay = 0.4f;
                         tweener.Play(true);
                     }
