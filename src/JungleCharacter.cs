@@ -513,10 +513,10 @@ public class JungleCharacter : BasePlayerCharacter
 				"easetype", iTween.EaseType.easeInOutSine,
 				"time", 0.1f));
 			
-			float time = Time.time;
+			float startTime = Time.time;
 			// Time.time does not advance while timeScale is zero, so a pause extends the 3
 			// seconds.
-			while(Time.time < time + 3)
+			while(Time.time < startTime + 3)
 			{
 				yield return null;
 			}
@@ -571,7 +571,7 @@ public class JungleCharacter : BasePlayerCharacter
 				attachedLink = rootVine.vineLinks[attachedLink.linkNum-1].GetComponent<VineLink>();
 			}
 		
-			float time = Time.time;
+			float startTime = Time.time;
 			gameObject.transform.parent = attachedLink.transform;
 			// The vine is told the new link so its bend follows the character.
 			rootVine.attachedLink = attachedLink.linkNum;
@@ -581,10 +581,10 @@ public class JungleCharacter : BasePlayerCharacter
 			
 			// The Lerp factor reaches 1 after about 0.33 s. Lerp clamps, so the character holds at
 			// the target until 0.5 s. A jump ends the loop at once.
-			while(Time.time < time + 0.5f && !isInFlight)
+			while(Time.time < startTime + 0.5f && !isInFlight)
 			{
 				transform.position = Vector3.Lerp(oldLink.transform.position, attachedLink.transform.position,
-					(Time.time - time) * 3);
+					(Time.time - startTime) * 3);
 				// The position is set in world space first, then the hang offset is added in link
 				// space.
 				transform.localPosition = transform.localPosition + m_vineHangOffset;
@@ -628,17 +628,17 @@ public class JungleCharacter : BasePlayerCharacter
 				attachedLink = rootVine.vineLinks[attachedLink.linkNum+1].GetComponent<VineLink>();
 			}
 			
-			float time = Time.time;
+			float startTime = Time.time;
 			gameObject.transform.parent = attachedLink.transform;
 			rootVine.attachedLink = attachedLink.linkNum;
 			rootVine.SetVineBend();
 			
 			m_animation.CrossFade(kClimbDownAnimName, 0.2f);
 			
-			while(Time.time < time + 0.5f && !isInFlight)
+			while(Time.time < startTime + 0.5f && !isInFlight)
 			{
 				transform.position = Vector3.Lerp(oldLink.transform.position, attachedLink.transform.position,
-					(Time.time - time) * 3);
+					(Time.time - startTime) * 3);
 				transform.localPosition = transform.localPosition + m_vineHangOffset;
 				yield return null;
 			}

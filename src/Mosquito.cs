@@ -47,21 +47,21 @@ public class Mosquito : BaseJungleEnemy
 	{
 		float y = transform.position.y;
 		float x = transform.position.x;
-		float yOffset = y - 8f;
-		float xOffset = x + 1f;
+		float lowY = y - 8f;
+		float sideX = x + 1f;
 		// One hash is reused for every leg; only its position entry is overwritten before each
 		// MoveTo.
 		Hashtable hash = iTween.Hash("time", 0.1f, "easetype", iTween.EaseType.linear);
 		while (true)
 		{
 			yield return StartCoroutine(Wait(1f));
-			hash[kPositionKey] = new Vector3(xOffset, yOffset, transform.position.z);
+			hash[kPositionKey] = new Vector3(sideX, lowY, transform.position.z);
 			iTween.MoveTo(gameObject, hash);
 			yield return StartCoroutine(Wait(1f));
-			hash[kPositionKey] = new Vector3(x, yOffset, transform.position.z);
+			hash[kPositionKey] = new Vector3(x, lowY, transform.position.z);
 			iTween.MoveTo(gameObject, hash);
 			yield return StartCoroutine(Wait(1f));
-			hash[kPositionKey] = new Vector3(xOffset, y, transform.position.z);
+			hash[kPositionKey] = new Vector3(sideX, y, transform.position.z);
 			iTween.MoveTo(gameObject, hash);
 			yield return StartCoroutine(Wait(1f));
 			hash[kPositionKey] = new Vector3(x, y, transform.position.z);

@@ -611,8 +611,8 @@ public class RiverCharacter : BasePlayerCharacter
             m_animation[kSwimAnimName].speed = 1f;
         }
 
-        bool characterModelNull = m_animation == null;
-        if (characterModelNull == false)
+        bool animationMissing = m_animation == null;
+        if (animationMissing == false)
         {
             m_animation.CrossFade(kSwimHitAnimName, 0.3f);
         }
@@ -621,7 +621,7 @@ public class RiverCharacter : BasePlayerCharacter
         // time.
         if (BaseGameManager.Instance.CharacterLoseHP(damage) <= 0)
         {
-            if (characterModelNull == false)
+            if (animationMissing == false)
             {
                 m_animation.CrossFadeQueued(kDrownedAnimName, 0.3f);
             }
@@ -631,7 +631,7 @@ public class RiverCharacter : BasePlayerCharacter
         }
         else
         {
-            if (characterModelNull == false)
+            if (animationMissing == false)
             {
                 var animNameToUse = m_inSkillShot ? kSkillShotWadingAnimName : kSwimAnimName; 
                 m_animation.CrossFadeQueued(animNameToUse, 0.3f);

@@ -11,8 +11,8 @@ public class VultureSwoop : MonoBehaviour
     [SerializeField] private EventTrigger m_playerTrigger;
 
     // Internal data
-    private float StartT;
-    private float EndT;
+    private float PlayerStartX;
+    private float PlayerEndX;
     private float Speed;
     private float TimeLeft;
     private float AnimLength;
@@ -60,17 +60,17 @@ public class VultureSwoop : MonoBehaviour
 
     private IEnumerator Swoop(GameObject other)
     {
-        StartT = other.transform.position.x;
+        PlayerStartX = other.transform.position.x;
 
         yield return new WaitForSeconds(0.1f);
 
-        EndT = other.transform.position.x;
+        PlayerEndX = other.transform.position.x;
 
         // Player x speed estimated from 0.1s of travel, hence the factor of 10.
-        Speed = ((EndT - StartT)) * 10;
+        Speed = ((PlayerEndX - PlayerStartX)) * 10;
         // Seconds until the player reaches the vulture's x, minus one second of lead time; a
         // player standing still gives no speed, and the swoop starts at once.
-        TimeLeft = Speed != 0 ? (gameObject.transform.position.x - EndT) / Speed : 0;
+        TimeLeft = Speed != 0 ? (gameObject.transform.position.x - PlayerEndX) / Speed : 0;
         TimeLeft = TimeLeft - 1;
 
         // Whole Swoop_Idle loops that fit in the wait; the leftover fraction is spent waiting
